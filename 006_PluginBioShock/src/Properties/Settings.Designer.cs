@@ -1,0 +1,113 @@
+namespace Plugin.BioShock.Properties {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "10.0.0" +
+        ".0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public int GameVersion {
+            get {
+                return ((int)(this["GameVersion"]));
+            }
+            set {
+                this["GameVersion"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("17")]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public int AspectRatio {
+            get {
+                return ((int)(this["AspectRatio"]));
+            }
+            set {
+                this["AspectRatio"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Checked")]
+        public global::System.Windows.Forms.CheckState AutoDetection {
+            get {
+                return ((global::System.Windows.Forms.CheckState)(this["AutoDetection"]));
+            }
+            set {
+                this["AutoDetection"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("16")]
+        public int AspectX {
+            get {
+                return ((int)(this["AspectX"]));
+            }
+            set {
+                this["AspectX"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("3")]
+        public int AspectY {
+            get {
+                return ((int)(this["AspectY"]));
+            }
+            set {
+                this["AspectY"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Unchecked")]
+        public global::System.Windows.Forms.CheckState ManualFieldOfView {
+            get {
+                return ((global::System.Windows.Forms.CheckState)(this["ManualFieldOfView"]));
+            }
+            set {
+                this["ManualFieldOfView"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1000")]
+        public int TrackBarValue {
+            get {
+                return ((int)(this["TrackBarValue"]));
+            }
+            set {
+                this["TrackBarValue"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1")]
+        public string LabelTrackBarValue {
+            get {
+                return ((string)(this["LabelTrackBarValue"]));
+            }
+            set {
+                this["LabelTrackBarValue"] = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,205 @@
+namespace Plugin.Ghost_Recon
+{
+    using System;
+    using System.Windows.Forms;
+
+    using System.ComponentModel;
+    using Library.Forms;
+
+    public partial class Configuration : Form
+    {
+        private GroupBox groupBoxVersion;
+        private ComboBoxNoFocus comboBoxGameVersion;
+        private GroupBox groupBoxAspectRatio;
+        private NumericTextBox numericTextBoxAspectRatioY;
+        private NumericTextBox numericTextBoxAspectRatioX;
+        private NumericTextBox numericTextBoxAutoAspectRatioY;
+        private NumericTextBox numericTextBoxAutoAspectRatioX;
+        private ComboBoxNoFocus comboBoxAspectRatio;
+        private Label labelAspectRatio;
+        private CheckBoxNoFocus checkBoxAutoDetectAspectRatio;
+        private ButtonNoFocus buttonSaveSettings;
+        private ButtonNoFocus buttonCloseWindow;
+        private GroupBox groupBoxZoomSpeed;
+        private RadioButton radioButtonZoomSpeedInstant;
+        private RadioButton radioButtonZoomSpeedNormal;
+
+        private IContainer components = null;
+        protected override void Dispose(Boolean disposing)
+        {
+            if ((disposing && (this.components != null)))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.groupBoxVersion = new GroupBox();
+            this.comboBoxGameVersion = new ComboBoxNoFocus();
+            this.groupBoxAspectRatio = new GroupBox();
+            this.numericTextBoxAutoAspectRatioY = new NumericTextBox();
+            this.numericTextBoxAutoAspectRatioX = new NumericTextBox();
+            this.checkBoxAutoDetectAspectRatio = new CheckBoxNoFocus();
+            this.labelAspectRatio = new Label();
+            this.numericTextBoxAspectRatioY = new NumericTextBox();
+            this.numericTextBoxAspectRatioX = new NumericTextBox();
+            this.comboBoxAspectRatio = new ComboBoxNoFocus();
+            this.buttonSaveSettings = new ButtonNoFocus();
+            this.buttonCloseWindow = new ButtonNoFocus();
+            this.groupBoxZoomSpeed = new GroupBox();
+            this.radioButtonZoomSpeedInstant = new RadioButton();
+            this.radioButtonZoomSpeedNormal = new RadioButton();
+            this.groupBoxVersion.SuspendLayout();
+            this.groupBoxAspectRatio.SuspendLayout();
+            this.groupBoxZoomSpeed.SuspendLayout();
+            this.SuspendLayout();
+            this.groupBoxVersion.Controls.Add(this.comboBoxGameVersion);
+            this.groupBoxVersion.Location = new System.Drawing.Point(12, 12);
+            this.groupBoxVersion.Name = "groupBoxVersion";
+            this.groupBoxVersion.Size = new System.Drawing.Size(270, 52);
+            this.groupBoxVersion.TabIndex = 0;
+            this.groupBoxVersion.TabStop = false;
+            this.groupBoxVersion.Text = "Select Game Version";
+            this.comboBoxGameVersion.DrawMode = DrawMode.OwnerDrawFixed;
+            this.comboBoxGameVersion.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.comboBoxGameVersion.FormattingEnabled = true;
+            this.comboBoxGameVersion.Location = new System.Drawing.Point(6, 19);
+            this.comboBoxGameVersion.Name = "comboBoxGameVersion";
+            this.comboBoxGameVersion.Size = new System.Drawing.Size(258, 21);
+            this.comboBoxGameVersion.TabIndex = 1;
+            this.groupBoxAspectRatio.Controls.Add(this.numericTextBoxAutoAspectRatioY);
+            this.groupBoxAspectRatio.Controls.Add(this.numericTextBoxAutoAspectRatioX);
+            this.groupBoxAspectRatio.Controls.Add(this.checkBoxAutoDetectAspectRatio);
+            this.groupBoxAspectRatio.Controls.Add(this.labelAspectRatio);
+            this.groupBoxAspectRatio.Controls.Add(this.numericTextBoxAspectRatioY);
+            this.groupBoxAspectRatio.Controls.Add(this.numericTextBoxAspectRatioX);
+            this.groupBoxAspectRatio.Controls.Add(this.comboBoxAspectRatio);
+            this.groupBoxAspectRatio.Location = new System.Drawing.Point(12, 70);
+            this.groupBoxAspectRatio.Name = "groupBoxAspectRatio";
+            this.groupBoxAspectRatio.Size = new System.Drawing.Size(270, 97);
+            this.groupBoxAspectRatio.TabIndex = 2;
+            this.groupBoxAspectRatio.TabStop = false;
+            this.groupBoxAspectRatio.Text = "Select Aspect-Ratio";
+            this.numericTextBoxAutoAspectRatioY.AllowSpace = false;
+            this.numericTextBoxAutoAspectRatioY.Enabled = false;
+            this.numericTextBoxAutoAspectRatioY.Location = new System.Drawing.Point(206, 66);
+            this.numericTextBoxAutoAspectRatioY.Name = "numericTextBoxAutoAspectRatioY";
+            this.numericTextBoxAutoAspectRatioY.Size = new System.Drawing.Size(58, 20);
+            this.numericTextBoxAutoAspectRatioY.TabIndex = 9;
+            this.numericTextBoxAutoAspectRatioY.TextAlign = HorizontalAlignment.Center;
+            this.numericTextBoxAutoAspectRatioX.AllowSpace = false;
+            this.numericTextBoxAutoAspectRatioX.Enabled = false;
+            this.numericTextBoxAutoAspectRatioX.Location = new System.Drawing.Point(142, 66);
+            this.numericTextBoxAutoAspectRatioX.Name = "numericTextBoxAutoAspectRatioX";
+            this.numericTextBoxAutoAspectRatioX.Size = new System.Drawing.Size(58, 20);
+            this.numericTextBoxAutoAspectRatioX.TabIndex = 8;
+            this.numericTextBoxAutoAspectRatioX.TextAlign = HorizontalAlignment.Center;
+            this.checkBoxAutoDetectAspectRatio.AutoSize = true;
+            this.checkBoxAutoDetectAspectRatio.Checked = true;
+            this.checkBoxAutoDetectAspectRatio.CheckState = CheckState.Checked;
+            this.checkBoxAutoDetectAspectRatio.Location = new System.Drawing.Point(39, 16);
+            this.checkBoxAutoDetectAspectRatio.Name = "checkBoxAutoDetectAspectRatio";
+            this.checkBoxAutoDetectAspectRatio.Size = new System.Drawing.Size(187, 17);
+            this.checkBoxAutoDetectAspectRatio.TabIndex = 3;
+            this.checkBoxAutoDetectAspectRatio.Text = "Automatically Detect Aspect-Ratio";
+            this.checkBoxAutoDetectAspectRatio.UseVisualStyleBackColor = true;
+            this.checkBoxAutoDetectAspectRatio.CheckedChanged += new EventHandler(this.CheckBoxAutoDetectAspectRatio_CheckedChanged);
+            this.labelAspectRatio.AutoSize = true;
+            this.labelAspectRatio.Location = new System.Drawing.Point(8, 69);
+            this.labelAspectRatio.Name = "labelAspectRatio";
+            this.labelAspectRatio.Size = new System.Drawing.Size(96, 13);
+            this.labelAspectRatio.TabIndex = 5;
+            this.labelAspectRatio.Text = "Auto Aspect-Ratio:";
+            this.numericTextBoxAspectRatioY.AllowSpace = false;
+            this.numericTextBoxAspectRatioY.Location = new System.Drawing.Point(206, 66);
+            this.numericTextBoxAspectRatioY.Name = "numericTextBoxAspectRatioY";
+            this.numericTextBoxAspectRatioY.Size = new System.Drawing.Size(58, 20);
+            this.numericTextBoxAspectRatioY.TabIndex = 7;
+            this.numericTextBoxAspectRatioY.TextAlign = HorizontalAlignment.Center;
+            this.numericTextBoxAspectRatioY.Visible = false;
+            this.numericTextBoxAspectRatioX.AllowSpace = false;
+            this.numericTextBoxAspectRatioX.Location = new System.Drawing.Point(142, 66);
+            this.numericTextBoxAspectRatioX.Name = "numericTextBoxAspectRatioX";
+            this.numericTextBoxAspectRatioX.Size = new System.Drawing.Size(58, 20);
+            this.numericTextBoxAspectRatioX.TabIndex = 6;
+            this.numericTextBoxAspectRatioX.TextAlign = HorizontalAlignment.Center;
+            this.numericTextBoxAspectRatioX.Visible = false;
+            this.comboBoxAspectRatio.DrawMode = DrawMode.OwnerDrawFixed;
+            this.comboBoxAspectRatio.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.comboBoxAspectRatio.Enabled = false;
+            this.comboBoxAspectRatio.FormattingEnabled = true;
+            this.comboBoxAspectRatio.Location = new System.Drawing.Point(6, 39);
+            this.comboBoxAspectRatio.Name = "comboBoxAspectRatio";
+            this.comboBoxAspectRatio.Size = new System.Drawing.Size(258, 21);
+            this.comboBoxAspectRatio.TabIndex = 4;
+            this.comboBoxAspectRatio.SelectedIndexChanged += new EventHandler(this.ComboBoxAspectRatio_SelectedIndexChanged);
+            this.buttonSaveSettings.Anchor = AnchorStyles.Bottom;
+            this.buttonSaveSettings.Location = new System.Drawing.Point(55, 223);
+            this.buttonSaveSettings.Name = "buttonSaveSettings";
+            this.buttonSaveSettings.Size = new System.Drawing.Size(90, 23);
+            this.buttonSaveSettings.TabIndex = 10;
+            this.buttonSaveSettings.Text = "Save Settings";
+            this.buttonSaveSettings.UseVisualStyleBackColor = true;
+            this.buttonSaveSettings.Click += new EventHandler(this.ButtonSaveSettings_Click);
+            this.buttonCloseWindow.Anchor = AnchorStyles.Bottom;
+            this.buttonCloseWindow.Location = new System.Drawing.Point(155, 223);
+            this.buttonCloseWindow.Name = "buttonCloseWindow";
+            this.buttonCloseWindow.Size = new System.Drawing.Size(90, 23);
+            this.buttonCloseWindow.TabIndex = 11;
+            this.buttonCloseWindow.Text = "Close Window";
+            this.buttonCloseWindow.UseVisualStyleBackColor = true;
+            this.buttonCloseWindow.Click += new EventHandler(this.ButtonCloseWindow_Click);
+            this.groupBoxZoomSpeed.Controls.Add(this.radioButtonZoomSpeedInstant);
+            this.groupBoxZoomSpeed.Controls.Add(this.radioButtonZoomSpeedNormal);
+            this.groupBoxZoomSpeed.Location = new System.Drawing.Point(12, 173);
+            this.groupBoxZoomSpeed.Name = "groupBoxZoomSpeed";
+            this.groupBoxZoomSpeed.Size = new System.Drawing.Size(270, 44);
+            this.groupBoxZoomSpeed.TabIndex = 12;
+            this.groupBoxZoomSpeed.TabStop = false;
+            this.groupBoxZoomSpeed.Text = "Zoom Speed";
+            this.radioButtonZoomSpeedInstant.AutoSize = true;
+            this.radioButtonZoomSpeedInstant.Location = new System.Drawing.Point(143, 19);
+            this.radioButtonZoomSpeedInstant.Name = "radioButtonZoomSpeedInstant";
+            this.radioButtonZoomSpeedInstant.Size = new System.Drawing.Size(57, 17);
+            this.radioButtonZoomSpeedInstant.TabIndex = 1;
+            this.radioButtonZoomSpeedInstant.TabStop = true;
+            this.radioButtonZoomSpeedInstant.Text = "Instant";
+            this.radioButtonZoomSpeedInstant.UseVisualStyleBackColor = true;
+            this.radioButtonZoomSpeedNormal.AutoSize = true;
+            this.radioButtonZoomSpeedNormal.Checked = true;
+            this.radioButtonZoomSpeedNormal.Location = new System.Drawing.Point(75, 19);
+            this.radioButtonZoomSpeedNormal.Name = "radioButtonZoomSpeedNormal";
+            this.radioButtonZoomSpeedNormal.Size = new System.Drawing.Size(58, 17);
+            this.radioButtonZoomSpeedNormal.TabIndex = 0;
+            this.radioButtonZoomSpeedNormal.TabStop = true;
+            this.radioButtonZoomSpeedNormal.Text = "Normal";
+            this.radioButtonZoomSpeedNormal.UseVisualStyleBackColor = true;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(294, 252);
+            this.Controls.Add(this.groupBoxZoomSpeed);
+            this.Controls.Add(this.buttonCloseWindow);
+            this.Controls.Add(this.buttonSaveSettings);
+            this.Controls.Add(this.groupBoxAspectRatio);
+            this.Controls.Add(this.groupBoxVersion);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MaximumSize = new System.Drawing.Size(300, 280);
+            this.MinimizeBox = false;
+            this.MinimumSize = new System.Drawing.Size(300, 280);
+            this.Name = "Configuration";
+            this.ShowInTaskbar = false;
+            this.SizeGripStyle = SizeGripStyle.Hide;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Configuration";
+            this.groupBoxVersion.ResumeLayout(false);
+            this.groupBoxAspectRatio.ResumeLayout(false);
+            this.groupBoxAspectRatio.PerformLayout();
+            this.groupBoxZoomSpeed.ResumeLayout(false);
+            this.groupBoxZoomSpeed.PerformLayout();
+            this.ResumeLayout(false);
+        }
+    }
+}
