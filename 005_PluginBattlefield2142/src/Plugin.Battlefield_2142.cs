@@ -121,7 +121,7 @@ namespace Plugin.Battlefield_2142
             {
                 Enabled = true;
 
-                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VMOperationAndRead, false, processID);
+                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VMOperation | ProcessFunctions.ProcessAccess.VMRead | ProcessFunctions.ProcessAccess.VMWrite, false, processID);
 
                 var baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
@@ -173,7 +173,7 @@ namespace Plugin.Battlefield_2142
             var processID = GuessProcessID();
             if (processID > 0)
             {
-                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VMOperationAndRead, false, processID);
+                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VMOperation | ProcessFunctions.ProcessAccess.VMRead | ProcessFunctions.ProcessAccess.VMWrite, false, processID);
 
                 var baseAddress = ProcessFunctions.GetBaseAddress(processID);
 

@@ -46,12 +46,15 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
         {
             switch (Properties.Settings.Default.GameVersion)
             {
-                // Only offsetNop and offsetPoke are set for this version. The other offsets keep
-                // whatever they already held.
+                // The Demo has only offsetNop and offsetPoke. The others are cleared so that no
+                // retail site from an earlier choice is patched inside the Demo.
                 case 2:
                     ExeName = "ReckoningDemo";
                     offsetNop = 0x573B1A;
                     offsetPoke = 0x573B05;
+                    offsetNop1 = -1;
+                    offsetPoke2 = -1;
+                    offsetPoke3 = -1;
                     break;
                 case 1:
                     ExeName = "Reckoning";
@@ -114,6 +117,18 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                 ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)BaseAddress + offsetPoke, pokeEnable);
             }
 			#endregion
+            // Continual divides the FOV by displayCount whatever the version, so it is set here.
+            int resolution;
+            if (Properties.Settings.Default.AutoDetection == System.Windows.Forms.CheckState.Checked)
+            {
+                displayCount = DetectDisplays.DisplayCount;
+                resolution = DetectDisplays.HorizontalResolution;
+            }
+            else
+            {
+                displayCount = Properties.Settings.Default.DisplayCount;
+                resolution = Properties.Settings.Default.CorrectedX;
+            }
             #region Codecave 2 
 			if (offsetPoke2 > 0)
             {
@@ -132,17 +147,6 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                     ProcessFunctions.BlockCopy(returnJump2, pokeEnableFieldOfView, 1);
                     ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)BaseAddress + offsetPoke2, pokeEnableFieldOfView);
 
-                    int resolution;
-                    if (Properties.Settings.Default.AutoDetection == System.Windows.Forms.CheckState.Checked)
-                    {
-                        displayCount = DetectDisplays.DisplayCount;
-                        resolution = DetectDisplays.HorizontalResolution;
-                    }
-                    else
-                    {
-                        displayCount = Properties.Settings.Default.DisplayCount;
-                        resolution = Properties.Settings.Default.CorrectedX;
-                    }
                     // Integer division. With the defaults, 6056 / 3 = 2018, and 2018 / 2 = 1009.
                     var newResolution = resolution / displayCount;
 

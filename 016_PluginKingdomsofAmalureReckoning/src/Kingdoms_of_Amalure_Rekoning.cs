@@ -164,10 +164,14 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                     pokeCodeCave2 = new byte[] { 0xC7, 0x82, 0x38, 0x03, 0x00, 0x00, 0x48, 0x03, 0x00, 0x00, 0x8B, 0x8A, 0x38, 0x03, 0x00, 0x00, 0xE9, 0x00, 0x00, 0x00, 0x00 };
                     break;
 
+                // The Demo has only the first NOP and hook. Zero offsets tell Enable and Disable to
+                // leave the second NOP and the FOV hook alone.
                 case 0: //Demo - Steam & Origin
                     exeName = "ReckoningDemo";
                     offsetnop = 0x573B1A;
                     offsetPoke = 0x573B05;
+                    offsetnop1 = 0;
+                    offsetPoke2 = 0;
 
                     pokeEnable = new byte[] { 0xE9, 0x00, 0x00, 0x00, 0x90 };
                     pokeEnable1 = new byte[] { 0x90, 0x90, 0x90, 0x90, 0x90 };
@@ -257,12 +261,13 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                     // Overwite original code with NOPs
                     ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetnop), pokeEnable1, 5);
                     // Overwite original code with NOPs
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetnop1), pokeEnable2, 5);
+                    if (offsetnop1 > 0)
+                        ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetnop1), pokeEnable2, 5);
                     // Allocate memory faroff to store shellcode
                     nint L1 = ProcessFunctions.AllocateMemory(processHandle, pokeCodeCave1.Length);
                     offsetCodeCave = (int)L1;
                     // Allocate memory faroff to store shellcode
-                    nint L2 = ProcessFunctions.AllocateMemory(processHandle, pokeCodeCave2.Length);
+                    nint L2 = offsetPoke2 > 0 ? ProcessFunctions.AllocateMemory(processHandle, pokeCodeCave2.Length) : 0;
                     // Each cave ends with a jump back whose displacement fills its last four bytes
                     // (index 13 of 17, index 17 of 21). That displacement is counted from the
                     // cave's end.
@@ -286,6 +291,8 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                         System.Buffer.BlockCopy(valueBytes, 0, pokeEnable, 1, 4);
                         // Write jump to code cave
                         ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetPoke), pokeEnable, pokeEnable.Length);
+                        if (offsetPoke2 > 0)
+                        {
                         // Code caves aren't near original write
                         // Calculate the jump from code cave to original code
                         relAddr = (baseAddress + offsetPoke2 + 0x6) - (offsetCodeCave2 + pokeCodeCave2.Length);
@@ -312,6 +319,7 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                         // Lands on the placeholder bytes at offset 6 of pokeCodeCave2. These are
                         // filled in only after the cave itself has been written.
                         ProcessFunctions.WriteMemory(processHandle, (IntPtr)offsetCodeCave2 + 0x06, codeCave1, 4);
+                        }
 
                         //Write the Fov
                         float valueFOV = Properties.Settings.Default.Fov / (float)3;
@@ -340,12 +348,14 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
             { //We successfully got the process id for the game
                 nint processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false, pid);
                 int baseAddress = ProcessFunctions.GetBaseAddress(pid);
-                // Puts back the original bytes at all four sites: the NOP sites get pokeDisable1
-                // and pokeDisable2, the hook sites get pokeDisable and pokeDisable_fov.
+                // Puts back the original bytes at the sites Enable patched: the NOP sites get
+                // pokeDisable1 and pokeDisable2, the hook sites get pokeDisable and pokeDisable_fov.
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetnop), pokeDisable1, pokeDisable1.Length);
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetnop1), pokeDisable2, pokeDisable2.Length);
+                if (offsetnop1 > 0)
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetnop1), pokeDisable2, pokeDisable2.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetPoke), pokeDisable, pokeDisable.Length);
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetPoke2), pokeDisable_fov, pokeDisable_fov.Length);
+                if (offsetPoke2 > 0)
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetPoke2), pokeDisable_fov, pokeDisable_fov.Length);
                 ProcessFunctions.CloseMemory(processHandle);
                 // Runs only when the game was found. Otherwise enabled and initial stay as they
                 // were.

@@ -220,10 +220,9 @@ namespace Plugin.Warhammer_40000_Space_Marine
                         System.Drawing.Rectangle wfull = Library.Process.ProcessFunctions.GetClientSize(id);
                         if (wfull.Width > 0 && wfull.Height > 0)
                         {
-                            // This is integer division: 5760/1080 gives 5 and passes, while
-                            // 3840/1080 gives 3 and fails. The test therefore passes only when
-                            // width is at least four times height.
-                            if (wfull.Width / wfull.Height >= 3.75f)
+                            // 3.75 is three 5:4 screens side by side: 5760/1080 (5.33) and
+                            // 3840/1024 (3.75) pass, while 3840/1080 (3.56) fails.
+                            if ((float)wfull.Width / wfull.Height >= 3.75f)
                             {
                                 // Example: 5760 over 3 displays gives 1920, which is written as
                                 // both left and width. DisplayCount must be non-zero.

@@ -5,12 +5,13 @@ using Library;
 using Library.DetectDisplays;
 using Library.Math;
 using Library.Plugin;
+using Library.Plugin.Attributes;
 using Library.Plugin.Interfaces;
 using Library.Process;
 
 namespace Plugin.Wolfenstein
 {
-    [Attributes.FixerPlugin("Wolfenstein")]
+    [FixerPlugin("Wolfenstein")]
     public class Wolfenstein : BasePlugin, IFixer
     {
         /// <summary>

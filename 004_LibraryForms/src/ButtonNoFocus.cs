@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+
+namespace Library.Forms
+{
+    public class ButtonNoFocus : Button
+    {
+        /// <summary>
+        /// Always false, so the dotted focus outline is never drawn.
+        /// </summary>
+        protected override bool ShowFocusCues
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

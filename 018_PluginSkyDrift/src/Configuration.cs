@@ -1,0 +1,15 @@
+using Library.Forms;
+
+namespace Plugin.SkyDrift
+{
+    /// <summary>
+    /// Configuration Window
+    /// </summary>
+    public class Configuration : AspectRatioConfiguration
+    {
+        public Configuration()
+            : base(Properties.Settings.Default, "Game Version 1")
+        {
+        }
+    }
+}
