@@ -19,10 +19,10 @@ namespace Fixer.Tests
         public void ConfigurationSavesVersionAndAspectRatio()
         {
             IFixer plugin = StandIn.Plugin("Call of Duty 2");
-            Ui.Configure(Ui.Field<Form>(plugin, "<ConfigurationForm>k__BackingField"), form =>
+            Ui.Configure(plugin, form =>
             {
-                Ui.Field<ComboBox>(form, "comboBoxGameVersion").SelectedIndex = 1;
-                Ui.Field<ComboBox>(form, "comboBoxAspectRatio").SelectedIndex = 13;
+                Ui.Choose(form, "comboBoxGameVersion", 1);
+                Ui.Choose(form, "comboBoxAspectRatio", 13);
             });
             Assert.Equal(1, StandIn.Settings(plugin)["GameVersion"]);
             Assert.Equal(13, StandIn.Settings(plugin)["AspectRatio"]);

@@ -28,15 +28,23 @@ namespace Fixer.Tests
         /// Opens the plugin's Configuration as the main window's Configuration button does, lets
         /// change set it up, and closes it with its Close Window button.
         /// </summary>
-        public static void Configure(Form form, Action<Form> change)
+        public static void Configure(Library.Plugin.Interfaces.IFixer plugin, Action<Form> change)
         {
-            form.Shown += (sender, e) =>
+            Form form = (plugin as Library.Plugin.BasePlugin)?.ConfigurationForm ?? Field<Form>(plugin, "configurationForm");
+            EventHandler shown = null;
+            shown = (sender, e) =>
             {
+                form.Shown -= shown;
                 change(form);
                 Descendants(form).OfType<Button>().Single(button => button.Text == "Close Window").PerformClick();
             };
-            form.ShowDialog();
+            form.Shown += shown;
+            plugin.ShowConfiguration();
         }
+
+        public static void Choose(Form form, string field, int index) => Field<ComboBox>(form, field).SelectedIndex = index;
+
+        public static void Check(Form form, string field, bool check) => Field<CheckBox>(form, field).Checked = check;
 
         public static System.Collections.Generic.IEnumerable<Control> Descendants(Control control) =>
             control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));

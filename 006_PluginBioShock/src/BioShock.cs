@@ -151,6 +151,9 @@ namespace Plugin.BioShock
             // its default of 1000 gives 1.0, the same as defaultFov.
             if (processId > 0)
             {
+                // Enabled is set as soon as the process is found, as the other plugins do.
+                Enabled = true;
+
                 // Open Memory
                 var handle = OpenProcess(ProcessAccess.VMOperation | ProcessAccess.VMRead | ProcessAccess.VMWrite, false, processId);
 
