@@ -20,6 +20,8 @@ namespace Fixer.Tests
             for (int index = 0; index < expected.Length; index++)
             {
                 Assert.Equal(expected[index], MathFunctions.GetAspectRatio(index, 7, 2), 5);
+                System.Drawing.PointF points = MathFunctions.GetAspectRatioPoints(index, 7, 2);
+                Assert.Equal(expected[index], points.X / points.Y, 5);
             }
 
             Assert.Equal(3.5f, MathFunctions.GetAspectRatio(19, 7, 2), 5);

@@ -192,11 +192,13 @@ namespace Library.Plugin
         }
 
         /// <summary>
-        /// Ends the thread; the game stays open for the writes that follow.
+        /// Ends the thread and checks the game again; it stays open for the writes that follow.
         /// </summary>
         public virtual void Disable()
         {
             EndThread();
+            UpdateOffsets();
+            Setup();
             Enabled = false;
         }
 
