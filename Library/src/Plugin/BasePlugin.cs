@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Library.Plugin.Interfaces;
 using Library.Process;
@@ -108,7 +109,7 @@ namespace Library.Plugin
         {
             if (index >= values.Length)
             {
-                string[] longer = new string[System.Math.Max(index + 1, ValuesTitles?.Length ?? 0)];
+                string[] longer = Enumerable.Repeat(string.Empty, System.Math.Max(index + 1, ValuesTitles?.Length ?? 0)).ToArray();
                 values.CopyTo(longer, 0);
                 values = longer;
             }
@@ -221,11 +222,7 @@ namespace Library.Plugin
         public virtual void Reset()
         {
             Enabled = false;
-            Values = new string[ValuesTitles?.Length ?? 0];
-            for (int i = 0; i < values.Length; i++)
-            {
-                values[i] = string.Empty;
-            }
+            Values = Enumerable.Repeat(string.Empty, ValuesTitles?.Length ?? 0).ToArray();
         }
 
         public virtual void ShowConfiguration()
