@@ -28,8 +28,7 @@ namespace Fixer.Tests
 
                 plugin.Enable();
                 Assert.True(plugin.Enabled);
-                Assert.Equal(0xE9, game.Read(site, 1)[0]);
-                int cave = site + 5 + game.Int(site + 1);
+                int cave = game.Cave(site);
                 Assert.Equal("90 90", game.Hex(site + 5, 2));
                 Assert.Equal("D9 05", game.Hex(cave, 2));
                 Assert.Equal(cave + 0x10, game.Int(cave + 2));

@@ -113,15 +113,15 @@ namespace Fixer.Tests
                 float widened = MathFunctions.DegreesToRadians(MathFunctions.CalculateFOVDegrees(4f / 3, 16f / 9, 90));
                 Assert.Equal(widened, game.Float(0x24000E8));
                 Assert.Equal(widened, game.Float(0x2800000));
-                int caveIn = Cave(game, StandIn.Base + 0x41E937);
-                int caveOut = Cave(game, StandIn.Base + 0x41E951);
+                int caveIn = game.Cave(StandIn.Base + 0x41E937);
+                int caveOut = game.Cave(StandIn.Base + 0x41E951);
                 Assert.Equal(0.05f, game.Float(caveIn + 26));
                 Assert.Equal(0.05f, game.Float(caveOut + 26));
                 Assert.Equal("D9 C9 DD D8 D9 05", game.Hex(caveIn, 6));
 
                 settings["ZoomSpeed"] = 1;
                 plugin.Enable();
-                Assert.Equal(caveIn, Cave(game, StandIn.Base + 0x41E937));
+                Assert.Equal(caveIn, game.Cave(StandIn.Base + 0x41E937));
                 Assert.Equal(5f, game.Float(caveIn + 26));
 
                 plugin.Disable();
@@ -132,14 +132,6 @@ namespace Fixer.Tests
             }
         }
 
-        /// <summary>
-        /// Where the E9 jump written at site leads.
-        /// </summary>
-        private static int Cave(StandIn game, int site)
-        {
-            Assert.Equal(0xE9, game.Read(site, 1)[0]);
-            return site + 5 + game.Int(site + 1);
-        }
 
         [Fact]
         public void SonicGenerationsHooksTheCaveAndScalesTheHudOnlyForSteam()
@@ -162,7 +154,7 @@ namespace Fixer.Tests
                 settings["GameVersion"] = 1;
                 settings["ScaleHUD"] = CheckState.Checked;
                 plugin.Enable();
-                int cave = Cave(game, StandIn.Base + 0x2F2358);
+                int cave = game.Cave(StandIn.Base + 0x2F2358);
                 Assert.Equal("90 90", game.Hex(StandIn.Base + 0x2F2358 + 5, 2));
                 Assert.Equal(48f / 9, game.Float(cave + 20));
                 Assert.Equal(cave + 20, game.Int(cave + 2));
@@ -177,7 +169,7 @@ namespace Fixer.Tests
                     Ui.Check(form, "checkBoxHUDScale", true);
                 });
                 plugin.Enable();
-                Cave(game, StandIn.Base + 0x2F23C8);
+                game.Cave(StandIn.Base + 0x2F23C8);
                 Assert.Equal(1f, game.Float(0x26002F8));
                 Assert.Equal(1f, game.Float(0x2600344));
                 Assert.Equal(1f, game.Float(0x2600428));

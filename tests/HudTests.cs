@@ -174,8 +174,7 @@ namespace Fixer.Tests
                 plugin.Enable();
                 // 3840 x 1024 is 3.75, three 5:4 screens: the HUD is one screen's share.
                 Assert.Equal(new[] { 3840, 3840, 3840, 3840, 3840, 3840 }, SpaceMarineHud(game));
-                Assert.Equal(0xE9, game.Read(site, 1)[0]);
-                int cave = site + 5 + game.Int(site + 1);
+                int cave = game.Cave(site);
                 Assert.Equal(0x2490190, game.Int(cave + 14));
                 Assert.Equal(3.75f, game.Float(cave + 104));
                 Assert.Equal(2, game.Int(cave + 100));
@@ -206,12 +205,12 @@ namespace Fixer.Tests
                 Assert.Equal(1u, StandIn.Settings(plugin)["ResolutionSetting"]);
                 plugin.Enable();
                 Assert.Equal(new[] { 0, 1920, 1920, 1920, 0, 1920 }, SpaceMarineHud(game));
-                int cave = site + 5 + game.Int(site + 1);
+                int cave = game.Cave(site);
                 Assert.Equal(16f / 9, game.Float(cave + 104));
 
                 Manual(plugin, 3, 5760, 5880);
                 plugin.Enable();
-                Assert.Equal(cave, site + 5 + game.Int(site + 1));
+                Assert.Equal(cave, game.Cave(site));
                 Assert.Equal(new[] { 1980, 1920, 1920, 1920, 1980, 1920 }, SpaceMarineHud(game));
                 Assert.Equal(5880f / 1080, game.Float(cave + 104));
 

@@ -17,11 +17,6 @@ namespace Fixer.Tests
             "+0x56D591 bytes F3 0F 10 49 2C", "+0x3B669 bytes 8B 8A 38 03 00 00"
         };
 
-        private static int Cave(StandIn game, int site)
-        {
-            Assert.Equal(0xE9, game.Read(site, 1)[0]);
-            return site + 5 + game.Int(site + 1);
-        }
 
         [Fact]
         public void ReckoningRetailHooksBothCavesAndRestores()
@@ -41,19 +36,15 @@ namespace Fixer.Tests
                 plugin.Enable();
                 Assert.Equal("90 90 90 90 90", game.Hex(StandIn.Base + 0x56D52A, 5));
                 Assert.Equal("90 90 90 90 90", game.Hex(StandIn.Base + 0x56D5A6, 5));
-                int cave1 = Cave(game, StandIn.Base + 0x56D591);
+                int cave1 = game.Cave(StandIn.Base + 0x56D591);
                 Assert.Equal(50f, game.Float(cave1 + 3));
                 Assert.Equal(StandIn.Base + 0x56D591 + 5, cave1 + 17 + game.Int(cave1 + 13));
-                int cave2 = Cave(game, StandIn.Base + 0x3B669);
+                int cave2 = game.Cave(StandIn.Base + 0x3B669);
                 Assert.Equal(960, BitConverter.ToInt16(game.Read(cave2 + 6, 2), 0));
 
                 plugin.Disable();
                 Assert.False(plugin.Enabled);
-                foreach (string line in Retail)
-                {
-                    string[] parts = line.Split(new[] { ' ' }, 3);
-                    Assert.Equal(parts[2], game.Hex(StandIn.Base + Convert.ToInt32(parts[0].Substring(1), 16), parts[2].Split(' ').Length));
-                }
+                game.AssertHolds(Retail);
             }
         }
 
@@ -70,7 +61,7 @@ namespace Fixer.Tests
                 plugin.Enable();
                 Assert.True(plugin.Enabled);
                 Assert.Equal("90 90 90 90 90", game.Hex(StandIn.Base + 0x573B1A, 5));
-                Cave(game, StandIn.Base + 0x573B05);
+                game.Cave(StandIn.Base + 0x573B05);
                 Assert.Equal(0, game.Int(StandIn.Base + 0x56D5A6));
                 Assert.Equal(0, game.Int(StandIn.Base + 0x3B669));
 

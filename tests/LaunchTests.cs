@@ -37,7 +37,7 @@ namespace Fixer.Tests
                     Assert.True(plugin.Enabled);
                     Assert.Equal(0xE8, game.Read(site, 1)[0]);
                     Assert.Equal("D9 99 28 03 00 00 C3", game.Hex(site + 5, 7));
-                    int cave = site + 5 + game.Int(site + 1);
+                    int cave = game.Cave(site);
                     Assert.Equal("50 55 BD", game.Hex(cave, 3));
                     Assert.Equal(cave + 64, game.Int(cave + 3));
                     Assert.Equal(2, game.Int(cave + 64 + 4));

@@ -55,6 +55,26 @@ namespace Fixer.Tests
             }
         }
 
+        /// <summary>
+        /// Where the jump or call (E9 or E8 rel32) written at site leads.
+        /// </summary>
+        public int Cave(int site)
+        {
+            Xunit.Assert.Contains(Read(site, 1)[0], new byte[] { 0xE9, 0xE8 });
+            return site + 5 + Int(site + 1);
+        }
+
+        /// <summary>
+        /// Checks that the game holds the bytes lines ("+offset bytes ...") of image again.
+        /// </summary>
+        public void AssertHolds(params string[] image)
+        {
+            foreach (string[] parts in image.Select(line => line.Split(new[] { ' ' }, 3)).Where(parts => parts[1] == "bytes"))
+            {
+                Xunit.Assert.Equal(parts[2], Hex(Base + Convert.ToInt32(parts[0].Substring(1), 16), parts[2].Split(' ').Length));
+            }
+        }
+
         public void Write(long address, byte[] bytes)
         {
             using (FileStream memory = new FileStream($"/proc/{Pid}/mem", FileMode.Open, FileAccess.Write))

@@ -58,11 +58,6 @@ namespace Fixer.Tests
             "+0x3B669 bytes 8B 8A 38 03 00 00", "+0x5F6A9A bytes 66 89 54 24 02"
         };
 
-        private static int Cave(StandIn game, int site)
-        {
-            Assert.Equal(0xE9, game.Read(site, 1)[0]);
-            return site + 5 + game.Int(site + 1);
-        }
 
         private static void Press(string key)
         {
@@ -93,8 +88,8 @@ namespace Fixer.Tests
                     Assert.True(plugin.Enabled);
                     Assert.Equal("90 90 90 90 90", game.Hex(StandIn.Base + 0x56D52A, 5));
                     Assert.Equal("90 90 90 90 90", game.Hex(StandIn.Base + 0x56D5A6, 5));
-                    int cave1 = Cave(game, StandIn.Base + 0x56D591);
-                    int cave2 = Cave(game, StandIn.Base + 0x3B669);
+                    int cave1 = game.Cave(StandIn.Base + 0x56D591);
+                    int cave2 = game.Cave(StandIn.Base + 0x3B669);
                     Assert.Equal(960, game.Int(cave2 + 6));
                     Thread.Sleep(50);
                     Assert.Equal(120f, game.Float(cave1 + 3));
@@ -105,7 +100,7 @@ namespace Fixer.Tests
                     Assert.Equal(90f, game.Float(cave1 + 3));
 
                     Press("k");
-                    int cave3 = Cave(game, poke3);
+                    int cave3 = game.Cave(poke3);
                     Assert.Equal("66 BA B8 0B 66 89 54 24 02 E9", game.Hex(cave3, 10));
                     Press("k");
                     Assert.Equal("66 89 54 24 02", game.Hex(poke3, 5));
@@ -116,11 +111,7 @@ namespace Fixer.Tests
                 }
 
                 Assert.False(plugin.Enabled);
-                foreach (string line in Retail)
-                {
-                    string[] parts = line.Split(new[] { ' ' }, 3);
-                    Assert.Equal(parts[2], game.Hex(StandIn.Base + Convert.ToInt32(parts[0].Substring(1), 16), parts[2].Split(' ').Length));
-                }
+                game.AssertHolds(Retail);
             }
         }
 
@@ -142,7 +133,7 @@ namespace Fixer.Tests
                 {
                     Assert.True(plugin.Enabled);
                     Assert.Equal("90 90 90 90 90", game.Hex(StandIn.Base + 0x573B1A, 5));
-                    int cave1 = Cave(game, StandIn.Base + 0x573B05);
+                    int cave1 = game.Cave(StandIn.Base + 0x573B05);
                     Thread.Sleep(50);
                     Assert.Equal(50f, game.Float(cave1 + 3));
                     foreach (int retail in new[] { 0x56BD0A, 0x56BD86, 0x56BD71, 0x3B6E9, 0x5F527A })
