@@ -22,6 +22,8 @@ namespace Library.Forms
         private readonly CheckBoxNoFocus checkBoxAutoDetectDisplay = new CheckBoxNoFocus { AutoSize = true, Text = "Automatically Detect Displays" };
         private readonly NumericTextBox[] numericTextBoxes = new NumericTextBox[resolutionNames.Length];
         private readonly NumericTextBox[] numericTextBoxesAuto = new NumericTextBox[resolutionNames.Length];
+        private readonly ButtonNoFocus buttonSaveSettings = new ButtonNoFocus { Size = new Size(90, 23), Text = "Save Settings", TabIndex = 100 };
+        private readonly ButtonNoFocus buttonCloseWindow = new ButtonNoFocus { Size = new Size(90, 23), Text = "Close Window", TabIndex = 101 };
         private int top = 12;
 
         public DisplayConfiguration(ApplicationSettingsBase settings, params string[] versions)
@@ -34,6 +36,10 @@ namespace Library.Forms
             this.MinimizeBox = false;
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterParent;
+            this.buttonSaveSettings.Click += (sender, e) => this.SaveSettings();
+            this.buttonCloseWindow.Click += (sender, e) => this.Close();
+            this.Controls.Add(this.buttonSaveSettings);
+            this.Controls.Add(this.buttonCloseWindow);
 
             if (settings.Properties["GameVersion"] != null)
             {
@@ -81,20 +87,14 @@ namespace Library.Forms
         protected void AddRow(string label, Control control)
         {
             this.Controls.Add(new Label { AutoSize = true, Location = new Point(12, this.top + 3), Text = label });
-            control.Location = new Point(130, this.top);
+            control.Location = new Point(150, this.top);
             control.TabIndex = this.Controls.Count;
             this.Controls.Add(control);
             this.top += System.Math.Max(control.Height, 21) + 6;
 
-            this.Controls.RemoveByKey("buttonSaveSettings");
-            this.Controls.RemoveByKey("buttonCloseWindow");
-            ButtonNoFocus buttonSaveSettings = new ButtonNoFocus { Name = "buttonSaveSettings", Location = new Point(40, this.top + 6), Size = new Size(90, 23), Text = "Save Settings", TabIndex = 100 };
-            buttonSaveSettings.Click += (sender, e) => this.SaveSettings();
-            ButtonNoFocus buttonCloseWindow = new ButtonNoFocus { Name = "buttonCloseWindow", Location = new Point(140, this.top + 6), Size = new Size(90, 23), Text = "Close Window", TabIndex = 101 };
-            buttonCloseWindow.Click += (sender, e) => this.Close();
-            this.Controls.Add(buttonSaveSettings);
-            this.Controls.Add(buttonCloseWindow);
-            this.ClientSize = new Size(System.Math.Max(300, control.Right + 12), this.top + 41);
+            this.buttonSaveSettings.Location = new Point(40, this.top + 6);
+            this.buttonCloseWindow.Location = new Point(140, this.top + 6);
+            this.ClientSize = new Size(System.Math.Max(this.ClientSize.Width, control.Left + System.Math.Max(control.Width, control.PreferredSize.Width) + 12), this.top + 41);
         }
 
         protected virtual void LoadSettings()
