@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Library.Plugin.Interfaces;
 using Xunit;
@@ -96,7 +95,7 @@ namespace Fixer.Tests
                 {
                     window.UpdatePlugins();
                     Assert.True(plugin.Enabled);
-                    Thread.Sleep(300);
+                    StandIn.Eventually(() => game.Float(hud + 352) == 3840f && game.Int(StandIn.Base + 0x100400) == 8192 && game.Float(0x2410010) != 0f);
                     window.UpdatePlugins();
                     Assert.Equal(new[] { "0x400000", "0x2410010", "0x2420000", $"0x{StandIn.Base + 0x100400:X}" }, plugin.Values.Take(4));
 
@@ -116,11 +115,10 @@ namespace Fixer.Tests
 
                     // The game resets a ratio; the write thread puts it back.
                     game.Write(0x2410010, BitConverter.GetBytes(1f));
-                    Thread.Sleep(100);
+                    StandIn.Eventually(() => game.Float(0x2410010) != 1f);
                     Assert.Equal(48f / 9, game.Float(0x2410010), 5);
 
                     plugin.Disable();
-                    Thread.Sleep(50);
                     Assert.Equal(16f / 9, game.Float(0x2400000), 5);
                     Assert.Equal(16f / 9, game.Float(0x2410010), 5);
                     Assert.Equal(0f, game.Float(hud + 104));

@@ -97,6 +97,18 @@ namespace Fixer.Tests
         }
 
         /// <summary>
+        /// Waits up to ten seconds for what a plugin's own threads do.
+        /// </summary>
+        public static void Eventually(Func<bool> done)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done() && clock.ElapsedMilliseconds < 10000)
+            {
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
         /// The plugin named name, as the main window loads it.
         /// </summary>
         public static IFixer Plugin(string name) => PluginLoader.Load(AppDomain.CurrentDomain.BaseDirectory).Single(plugin => plugin.Name == name);

@@ -64,7 +64,6 @@ namespace Fixer.Tests
             Process.Start("xdotool", "keydown " + key).WaitForExit();
             Thread.Sleep(150);
             Process.Start("xdotool", "keyup " + key).WaitForExit();
-            Thread.Sleep(150);
         }
 
         [Fact]
@@ -91,18 +90,20 @@ namespace Fixer.Tests
                     int cave1 = game.Cave(StandIn.Base + 0x56D591);
                     int cave2 = game.Cave(StandIn.Base + 0x3B669);
                     Assert.Equal(960, game.Int(cave2 + 6));
-                    Thread.Sleep(50);
+                    StandIn.Eventually(() => game.Float(cave1 + 3) == 120f);
                     Assert.Equal(120f, game.Float(cave1 + 3));
 
                     // The thread keeps the field of view as the slider says.
                     StandIn.Settings(plugin)["TrackBarValue"] = 900;
-                    Thread.Sleep(50);
+                    StandIn.Eventually(() => game.Float(cave1 + 3) == 90f);
                     Assert.Equal(90f, game.Float(cave1 + 3));
 
                     Press("k");
+                    StandIn.Eventually(() => game.Read(poke3, 1)[0] == 0xE9);
                     int cave3 = game.Cave(poke3);
                     Assert.Equal("66 BA B8 0B 66 89 54 24 02 E9", game.Hex(cave3, 10));
                     Press("k");
+                    StandIn.Eventually(() => game.Read(poke3, 1)[0] == 0x66);
                     Assert.Equal("66 89 54 24 02", game.Hex(poke3, 5));
                 }
                 finally
@@ -134,7 +135,7 @@ namespace Fixer.Tests
                     Assert.True(plugin.Enabled);
                     Assert.Equal("90 90 90 90 90", game.Hex(StandIn.Base + 0x573B1A, 5));
                     int cave1 = game.Cave(StandIn.Base + 0x573B05);
-                    Thread.Sleep(50);
+                    StandIn.Eventually(() => game.Float(cave1 + 3) == 50f);
                     Assert.Equal(50f, game.Float(cave1 + 3));
                     foreach (int retail in new[] { 0x56BD0A, 0x56BD86, 0x56BD71, 0x3B6E9, 0x5F527A })
                     {
