@@ -64,7 +64,8 @@ namespace Fixer.Tests
             using (StandIn game = new StandIn("SkyDrift", "+0x54547C int 0x2400000", "0x2400040 int 0x2500000", "0x25000C8 float 1"))
             {
                 IFixer plugin = StandIn.Plugin("SkyDrift");
-                StandIn.Settings(plugin)["AutoDetection"] = CheckState.Checked;
+                Ui.Configure(plugin, form => Ui.Check(form, "checkBoxAutoDetectAspectRatio", true));
+                Assert.Equal(CheckState.Checked, StandIn.Settings(plugin)["AutoDetection"]);
                 plugin.UpdateValues();
                 Assert.Equal("1", plugin.Values[0]);
                 plugin.Enable();

@@ -64,8 +64,12 @@ namespace Fixer.Tests
             using (StandIn game = new StandIn("bf2142pace", "+0x68E238 int 0x2400000", "0x240006C int 0x2500000", "0x25000C4 float 0.95", "0x25000C8 float 0.5"))
             {
                 IFixer plugin = StandIn.Plugin("Battlefield 2142");
-                StandIn.Settings(plugin)["GameVersion"] = 1;
-                StandIn.Settings(plugin)["AutoDetection"] = CheckState.Checked;
+                Ui.Configure(plugin, form =>
+                {
+                    Ui.Choose(form, "comboBoxGameVersion", 1);
+                    Ui.Check(form, "checkBoxAutoDetectAspectRatio", true);
+                });
+                Assert.Equal(1, StandIn.Settings(plugin)["GameVersion"]);
                 plugin.UpdateValues();
                 Assert.Equal("0.95", plugin.Values[0]);
 
