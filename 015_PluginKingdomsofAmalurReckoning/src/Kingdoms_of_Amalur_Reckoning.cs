@@ -223,9 +223,9 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                         ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)BaseAddress + offsetPoke3, pokeDisable3);
                     }
                 }
-                // The key is read again rather than reusing keyState, and this new reading becomes
-                // the baseline for the next pass.
-                lastKeyState = ProcessFunctions.GetAsyncKeyState(keyValue) & 0x8000;
+                // This pass's reading is the baseline for the next pass. Reading the key again here
+                // would miss a press that lands between the two readings.
+                lastKeyState = keyState;
 				#endregion
                 System.Threading.Thread.Sleep(1);
             }
