@@ -92,7 +92,8 @@ namespace Fixer.Tests
 
         public void Dispose()
         {
-            game.Kill();
+            // Ended as run-game's user would, so the game takes back its declaration.
+            Process.Start("kill", game.Id.ToString()).WaitForExit();
             process.WaitForExit();
         }
 
