@@ -16,6 +16,7 @@ namespace Library.Plugin
     {
         private string[] values = new string[0];
         private volatile bool stopThread;
+        // Whether the game was found at the last UpdateValues.
         private bool launched;
 
         public string Name { get; set; }
@@ -172,11 +173,10 @@ namespace Library.Plugin
             bool found = Setup();
             if (found && EnableOnLaunch && !launched && !Enabled)
             {
-                launched = true;
                 Enable();
             }
 
-            launched = found && launched;
+            launched = found;
         }
 
         /// <summary>
