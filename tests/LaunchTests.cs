@@ -20,7 +20,7 @@ namespace Fixer.Tests
         }
 
         [Fact]
-        public void FallOfCybertronAppliesItselfWhenTheGameStartsAndRestores()
+        public void FallOfCybertronAppliesItselfEachTimeTheGameStartsAndRestores()
         {
             const int site = StandIn.Base + 0x53E062;
             using (MainWindow window = new MainWindow(PluginLoader.Load(AppDomain.CurrentDomain.BaseDirectory)))
@@ -50,6 +50,15 @@ namespace Fixer.Tests
                     game.Write(cave + 64 + 24, BitConverter.GetBytes(105.5f));
                     window.UpdatePlugins();
                     Assert.Equal(new[] { "90", "105.5" }, plugin.Values.Take(2));
+                }
+
+                // The game quits while the fix is on and starts again: it is applied again.
+                window.UpdatePlugins();
+                Assert.True(plugin.Enabled);
+                using (StandIn game = new StandIn("TFOC", "+0x53E062 bytes D9 99 28 03 00 00 C3 CC CC CC CC CC"))
+                {
+                    window.UpdatePlugins();
+                    Assert.Equal(0xE8, game.Read(site, 1)[0]);
 
                     // Once applied, it stays off when the user disables it.
                     Ui.Field<Button>(window, "buttonEnable").PerformClick();

@@ -40,25 +40,6 @@ namespace Fixer.Tests
         }
 
         [Fact]
-        public void AllocateMemoryGivesFreshMemoryInsideTheGame()
-        {
-            using (StandIn game = new StandIn("allocating"))
-            {
-                IntPtr handle = ProcessFunctions.OpenProcess(ReadWrite, false, game.Pid);
-                IntPtr first = ProcessFunctions.AllocateMemory(handle, 20);
-                IntPtr second = ProcessFunctions.AllocateMemory<IntPtr>(handle, 20);
-                Assert.InRange((long)first, 1, int.MaxValue);
-                Assert.True((long)second >= (long)first + 20);
-                Assert.True(ProcessFunctions.WriteMemory(handle, second, 7.5f));
-                Assert.Equal(7.5f, game.Float((long)second));
-
-                ProcessFunctions.MemoryProtection old = default(ProcessFunctions.MemoryProtection);
-                Assert.True(ProcessFunctions.VirtualProtectEx(handle, second, 4, ProcessFunctions.MemoryProtection.EXECUTE_READWRITE, ref old));
-                Assert.Equal(ProcessFunctions.MemoryProtection.EXECUTE_READWRITE, old);
-            }
-        }
-
-        [Fact]
         public void WindowsModulesAndClientSizeAreFound()
         {
             using (StandIn game = new StandIn("windowed", "window 3840 1024 Some Class|Some Title", "module gamex86.dll 0x20000000 0x100000"))

@@ -70,17 +70,25 @@ namespace Fixer.Tests
         public void ReckoningRewritesTheFieldOfViewAndTogglesTheQuestHookWithItsHotkey()
         {
             const int poke3 = StandIn.Base + 0x5F6A9A;
+            IFixer plugin = StandIn.Plugin("Kingdoms of Amalur: Reckoning");
+            Ui.Configure(plugin, form =>
+            {
+                Ui.Choose(form, "comboBoxGameVersion", 0);
+                Ui.Check(form, "checkBoxAutoDetectDisplay", true);
+                Ui.Field<TrackBar>(form, "trackBarFieldOfView").Value = 1200;
+                Ui.Field<TextBox>(form, "textBoxHotkey").Text = "k";
+            });
+            Assert.Equal((int)'K', StandIn.Settings(plugin)["Hotkey"]);
+
+            // Enabled with no game, the fix stays off, and so does its hotkey once the game starts.
+            plugin.Enable();
+            Assert.False(plugin.Enabled);
             using (StandIn game = new StandIn("Reckoning", Retail))
             {
-                IFixer plugin = StandIn.Plugin("Kingdoms of Amalur: Reckoning");
-                Ui.Configure(plugin, form =>
-                {
-                    Ui.Choose(form, "comboBoxGameVersion", 0);
-                    Ui.Check(form, "checkBoxAutoDetectDisplay", true);
-                    Ui.Field<TrackBar>(form, "trackBarFieldOfView").Value = 1200;
-                    Ui.Field<TextBox>(form, "textBoxHotkey").Text = "k";
-                });
-                Assert.Equal((int)'K', StandIn.Settings(plugin)["Hotkey"]);
+                plugin.UpdateValues();
+                Press("k");
+                Assert.Equal("66 89 54 24 02", game.Hex(poke3, 5));
+
                 plugin.Enable();
                 try
                 {

@@ -251,9 +251,7 @@ namespace Plugin.Warhammer_40000_Space_Marine
                     else
                     {
                         hudLeft = System.BitConverter.GetBytes(displays.HUDLeft);
-                        // On this path only, the width field gets the right edge, HUDLeft plus
-                        // HUDWidth.
-                        hudWidth = System.BitConverter.GetBytes(displays.HUDLeft + displays.HUDWidth);
+                        hudWidth = System.BitConverter.GetBytes(displays.HUDWidth);
                         aspectratio = (float)displays.HorizontalResolution / (float)displays.VerticalResolution;
                     }
                 }

@@ -171,7 +171,7 @@ namespace Library.Plugin
         {
             UpdateOffsets();
             bool found = Setup();
-            if (found && EnableOnLaunch && !launched && !Enabled)
+            if (found && EnableOnLaunch && !launched)
             {
                 Enable();
             }
@@ -181,14 +181,14 @@ namespace Library.Plugin
 
         /// <summary>
         /// Opens the game and makes a new, unstarted Thread for Continual. Enabled tells whether
-        /// the game was found.
+        /// the game was found; when it was not, the thread is told to stop.
         /// </summary>
         public virtual void Enable()
         {
             EndThread();
             UpdateOffsets();
             Enabled = Setup();
-            StopThread = false;
+            StopThread = !Enabled;
             Thread = new System.Threading.Thread(Continual) { IsBackground = true };
         }
 
