@@ -123,7 +123,7 @@ namespace Fixer
         private Timer timerUpdate;
 
         /// <summary>
-        /// The list takes arrows; Enter or Alt+E enables or disables, Alt+C configures.
+        /// The list takes arrows; Enter or Alt+E enables, Enter or Alt+D disables, Alt+C configures.
         /// </summary>
         private void InitializeComponent()
         {
