@@ -74,6 +74,10 @@ namespace Fixer.Tests
             Assert.False(box.Refuses('.'));
             Assert.False(box.Refuses('\b'));
             Assert.True(box.Refuses('a'));
+            // A second point is refused, so the text stays one number.
+            box.Text = "1.5";
+            box.SelectionStart = 3;
+            Assert.True(box.Refuses('.'));
             Assert.True(box.Refuses(' '));
             box.AllowSpace = true;
             Assert.False(box.Refuses(' '));

@@ -45,7 +45,8 @@ namespace Library.Forms
             // The '.' character is just what we are looking for.
             if( e.KeyChar == '.' )
             {
-               // Any number of '.' characters passes, because nothing checks for an earlier one.
+               // Only one '.' passes; a '.' inside the selection is typed over.
+               e.Handled = this.Text.Remove(this.SelectionStart, this.SelectionLength).IndexOf('.') >= 0;
                return;
             }
             else if( e.KeyChar == '\b' )

@@ -245,8 +245,9 @@ namespace Plugin.BioShock
 
                 // Needed because the combo box uses OwnerDrawFixed, so nothing draws the text
                 // otherwise. The text is drawn one pixel lower than the item bounds.
-                e.Graphics.DrawString(itemText, e.Font,
-                    new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (SolidBrush brush = new SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(itemText, e.Font,
+                        brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 
@@ -267,8 +268,9 @@ namespace Plugin.BioShock
             {
                 string itemText = (string)this.comboBoxAspectRatio.Items[e.Index];
 
-                e.Graphics.DrawString(itemText, e.Font,
-                    new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (SolidBrush brush = new SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(itemText, e.Font,
+                        brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 

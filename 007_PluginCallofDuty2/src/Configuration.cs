@@ -157,7 +157,8 @@ namespace Plugin.Call_of_Duty_2
 			{
 				string item = (string)this.comboBoxGameVersion.Items[e.Index];
 					
-				e.Graphics.DrawString(item, e.Font, new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+				using (SolidBrush brush = new SolidBrush(e.ForeColor))
+					e.Graphics.DrawString(item, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
 			}
 		}
 
@@ -170,7 +171,8 @@ namespace Plugin.Call_of_Duty_2
 			{
 				string item = (string)this.comboBoxAspectRatio.Items[e.Index];
 
-				e.Graphics.DrawString(item, e.Font, new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+				using (SolidBrush brush = new SolidBrush(e.ForeColor))
+					e.Graphics.DrawString(item, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
 			}
 		}
 

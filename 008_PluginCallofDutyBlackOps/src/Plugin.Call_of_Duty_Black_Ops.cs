@@ -345,10 +345,10 @@ namespace Plugin.Call_of_Duty_Black_Ops
 					}
 					else
 					{
-						// For three or more displays the HUD is moved in from the outer edge. For
-						// example, with 3 displays, NormalX 1920 and CorrectedX 5760, the left
-						// edge is (5760 - 1920) / 2 + 1920 / 3 = 2560 and the right edge is 2560 +
-						// 640 = 3200.
+						// For three or more displays the HUD is moved in from the outer edge.
+						// NormalX is the whole span without bezels. For example, with 3 displays,
+						// NormalX 5760 and CorrectedX 6056, the left edge is (6056 - 5760) / 2 +
+						// 5760 / 3 = 2068 and the right edge is 2068 + 1920 = 3988.
 						var hudLeftFloat = (displayCorrectedX - displayNormalX) / 2f;
 						var hudWidthFloat = displayNormalX / displayCount;
 						var hudLeft = hudLeftFloat + hudWidthFloat;
@@ -471,6 +471,12 @@ namespace Plugin.Call_of_Duty_Black_Ops
 				ProcessFunctions.WriteMemory(processHandle, (IntPtr)(processAddress + offsetLeftHUD + offsetRightHUD), hudRightBytes, hudRightBytes.Length);
 				ProcessFunctions.WriteMemory(processHandle, (IntPtr)(processAddress + offsetLeftHUD - offsetLeftMenu), hudLeftBytes, hudLeftBytes.Length);
 				ProcessFunctions.WriteMemory(processHandle, (IntPtr)(processAddress + offsetLeftHUD - offsetRightMenu), hudRightBytes, hudRightBytes.Length);
+				// From version 15 on, the video goes back to 240 right of the left edge of 0.
+				if (Properties.Settings.Default.GameVersion >= 15)
+				{
+					var videoXBytes = BitConverter.GetBytes(BitConverter.ToSingle(hudLeftBytes, 0) + 240);
+					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(processAddress + offsetLeftHUD + offsetVideoX), videoXBytes, videoXBytes.Length);
+				}
 
 				// Set scale values
 				ProcessFunctions.WriteMemory(processHandle, (IntPtr)(processAddress + offsetLeftHUD - offsetScaleH1), scalePosHBytes, scalePosHBytes.Length);

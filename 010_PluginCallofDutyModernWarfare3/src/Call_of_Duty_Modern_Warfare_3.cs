@@ -242,9 +242,9 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3
                     }
                     else
                     {
-                        // Spans of three or more: the HUD is placed on the middle slice. With
-                        // NormalX 1920, CorrectedX 5760 and 3 displays, start = 1920, slice = 640,
-                        // so left = 2560 and right = 3200.
+                        // Spans of three or more: the HUD is placed on the middle display. NormalX
+                        // is the whole span without bezels. With NormalX 5760, CorrectedX 6056 and
+                        // 3 displays, start = 148, slice = 1920, so left = 2068 and right = 3988.
                         var HUDStart = (correctedHorizontal - normalHorizontal)/2;
                         var HUDMainLength = normalHorizontal/displayMode;
                         var HUDEndPoint = HUDMainLength + HUDStart;

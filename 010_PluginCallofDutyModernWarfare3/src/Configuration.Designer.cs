@@ -435,7 +435,8 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3 {
             e.DrawFocusRectangle();
             if (e.Index >= 0) {
                 string text = (string)comboBoxGameVersion.Items[e.Index];
-                e.Graphics.DrawString(text, e.Font, new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (SolidBrush brush = new SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(text, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 

@@ -52,7 +52,8 @@ namespace Plugin.Darkest_of_Days
             if (e.Index >= 0)
             {
                 string n = (string)comboBoxGameVersion.Items[e.Index];
-                e.Graphics.DrawString(n, e.Font, new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (SolidBrush brush = new SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(n, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 

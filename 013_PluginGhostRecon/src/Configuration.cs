@@ -133,7 +133,8 @@ namespace Plugin.Ghost_Recon
             if (e.Index >= 0)
             {
                 String Item = (String)this.comboBoxGameVersion.Items[e.Index];
-                e.Graphics.DrawString(Item, e.Font, new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (SolidBrush brush = new SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(Item, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
         private void ComboBoxAspectRatio_DrawItem(Object sender, DrawItemEventArgs e)
@@ -143,7 +144,8 @@ namespace Plugin.Ghost_Recon
             if (e.Index >= 0)
             {
                 String item = (String)this.comboBoxAspectRatio.Items[e.Index];
-                e.Graphics.DrawString(item, e.Font, new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (SolidBrush brush = new SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(item, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 

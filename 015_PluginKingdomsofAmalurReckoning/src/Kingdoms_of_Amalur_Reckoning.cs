@@ -244,6 +244,8 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                 ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)BaseAddress + offsetPoke2, pokeDisableFieldOfView);
 			if (offsetPoke3 > 0)
                 ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)BaseAddress + offsetPoke3, pokeDisable3);
+            // The quest hook is restored, so the next Enable's first hotkey press writes it again.
+            questFixEnabled = false;
         }
 
     }

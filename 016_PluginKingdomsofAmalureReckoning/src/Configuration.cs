@@ -50,7 +50,8 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
             if (e.Index >= 0)
             {
                 var text = (string)comboBoxGameVersion.Items[e.Index];
-                e.Graphics.DrawString(text, e.Font, new System.Drawing.SolidBrush(e.ForeColor), new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(text, e.Font, brush, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 

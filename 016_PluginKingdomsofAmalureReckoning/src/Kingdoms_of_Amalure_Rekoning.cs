@@ -310,12 +310,12 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                         // Write jump to code cave
                         ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetPoke2), pokeEnable_fov, pokeEnable_fov.Length);
 
-                        //The width is divided by three and by two and written as a short
+                        //The width is divided by three and by two, checked as a short and written as four bytes
                         int valueCame = Properties.Settings.Default.NormalX / 3 / 2;
                         // The defaults give 5760 / 3 / 2 = 960. Convert.ToInt16 throws
                         // OverflowException once the result passes 32767, which happens for widths
                         // of 196608 and up.
-                        byte[] codeCave1 = BitConverter.GetBytes(Convert.ToInt16(valueCame));
+                        byte[] codeCave1 = BitConverter.GetBytes((int)Convert.ToInt16(valueCame));
                         // Lands on the placeholder bytes at offset 6 of pokeCodeCave2. These are
                         // filled in only after the cave itself has been written.
                         ProcessFunctions.WriteMemory(processHandle, (IntPtr)offsetCodeCave2 + 0x06, codeCave1, 4);

@@ -178,7 +178,8 @@ namespace Plugin.Sonic_Generations
             {
                 string n = (string)comboBoxGameVersion.Items[e.Index];
                 // The 1-pixel downward offset positions the text inside the item bounds.
-                e.Graphics.DrawString(n, e.Font, new System.Drawing.SolidBrush(e.ForeColor), new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(n, e.Font, brush, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 
@@ -189,7 +190,8 @@ namespace Plugin.Sonic_Generations
             if (e.Index >= 0)
             {
                 string n = (string)comboBoxAspectRatio.Items[e.Index];
-                e.Graphics.DrawString(n, e.Font, new System.Drawing.SolidBrush(e.ForeColor), new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
+                using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(n, e.Font, brush, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 

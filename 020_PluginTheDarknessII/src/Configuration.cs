@@ -229,7 +229,8 @@ namespace Plugin.The_Darkness_II
 			{
 				string item = (string)this.comboBoxGameVersion.Items[e.Index];
 				// The one-pixel downward offset positions the text within the item bounds.
-				e.Graphics.DrawString(item, e.Font, new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+				using (SolidBrush brush = new SolidBrush(e.ForeColor))
+					e.Graphics.DrawString(item, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
 			}
 		}
 
@@ -241,7 +242,8 @@ namespace Plugin.The_Darkness_II
 			if (e.Index >= 0)
 			{
 				string item = (string)this.comboBoxAspectRatio.Items[e.Index];
-				e.Graphics.DrawString(item, e.Font, new SolidBrush(e.ForeColor), new Point(e.Bounds.X, e.Bounds.Y + 1));
+				using (SolidBrush brush = new SolidBrush(e.ForeColor))
+					e.Graphics.DrawString(item, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
 			}
 		}
 
