@@ -83,7 +83,7 @@ namespace Plugin.Transformers_Fall_of_Cybertron
                 0xDE, 0xF9,        //fdivp ST(1), ST                 - 180/pi
                 0xDE, 0xC9,        //fmulp ST(1), ST
 
-                //Correcterd FOV result
+                //Corrected FOV result
                 0xD9, 0x55, 0x18,  //fst dword ptr [ebp+18]          (Store in new field of view)
 
                 0x5D,              //pop ebp
@@ -124,8 +124,7 @@ namespace Plugin.Transformers_Fall_of_Cybertron
         /// </summary>
         public override void UpdateOffsets()
         {
-            var gameVersion = configurationForm.GameVersion;
-            switch (gameVersion)
+            switch (configurationForm.GameVersion)
             {
                 case 0: //1.0-1.02
                     offsetPoke = 5496930;
@@ -147,8 +146,8 @@ namespace Plugin.Transformers_Fall_of_Cybertron
                                                                         addToEbpNewFieldOfView);
             // Zero or negative readings show as N/A instead of a field of view.
             Value1 = (fov > 0f) ? string.Format("{0:0.########}", fov) : "N/A";
-            Value2 = ((newFov > 0f) ? string.Format("{0:0.########}", newFov) : "N/A");
-            Value3 = (BaseAddress > 0 ? string.Format("0x{0:X}", BaseAddress) : "N/A");
+            Value2 = (newFov > 0f) ? string.Format("{0:0.########}", newFov) : "N/A";
+            Value3 = BaseAddress > 0 ? string.Format("0x{0:X}", BaseAddress) : "N/A";
         }
 
         public override void Enable()
@@ -156,7 +155,7 @@ namespace Plugin.Transformers_Fall_of_Cybertron
             base.Enable();
 
             //CodeCave
-            offsetCodeCave = (int)(IntPtr)ProcessFunctions.AllocateMemory<IntPtr>(ProcessHandle, 0x100);
+            offsetCodeCave = (int)ProcessFunctions.AllocateMemory<IntPtr>(ProcessHandle, 0x100);
             var codeCave = offsetCodeCave + codeCaveEbpOffset;
             // Before this, bytes 3..6 of pokeCodeCave, the immediate of mov ebp, receive the data
             // block's address. The data and code are written before the game's instruction is
@@ -174,14 +173,10 @@ namespace Plugin.Transformers_Fall_of_Cybertron
                 ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)codeCave + addToEbpTargetAspectRatio, DetectDisplays.AspectRatio);
                 ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)offsetCodeCave, pokeCodeCave);
 
-                var offsetJumpTo = 0;
                 // A call rel32 counts from the end of its 5-byte instruction, so the displacement
                 // is the cave minus (patch address + 5). It goes into bytes 1..4 of pokeEnable.
                 var toOriginalAsm = BaseAddress + offsetPoke + 5;
-                if (offsetCodeCave > toOriginalAsm)
-                    offsetJumpTo = (offsetCodeCave) - (toOriginalAsm);
-                else
-                    offsetJumpTo = (offsetCodeCave) - (toOriginalAsm);
+                var offsetJumpTo = offsetCodeCave - toOriginalAsm;
 
                 ProcessFunctions.BlockCopy(offsetJumpTo, pokeEnable, 1);
                 ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)BaseAddress + offsetPoke, pokeEnable);
