@@ -79,18 +79,18 @@ namespace Plugin.Rainbow_Six_Vegas_2 {
             ProcessFunctions.BlockCopy(aspectRatioPointer, pokeAspectRatioCodeCave, 2);
             // Distance from the cave code's end to the instruction after the 7-byte patch, so
             // execution resumes past the replaced code.
-            var pokeCodeCaveEnable = BaseAddress
+            var jumpBackToGame = BaseAddress
                                     + offsetAspectRatioToCodeCave
                                     + pokeEnableAspectRatioCodeCave.Length
                                     - (offsetAspectRatioCodeCave + pokeAspectRatioCodeCave.Length);
-            ProcessFunctions.BlockCopy(pokeCodeCaveEnable, pokeAspectRatioCodeCave, 7);
+            ProcessFunctions.BlockCopy(jumpBackToGame, pokeAspectRatioCodeCave, 7);
             //Write memory
             ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)offsetAspectRatioCodeCave, pokeAspectRatioCodeCave);
             // Measured from the end of the first five patch bytes, e.g. base 0x400000 and cave
             // 0x1000000 give 0x1000000 - 0x60DB7B = 0x9F2485.
-            var jumpBackEnable = offsetAspectRatioCodeCave
+            var jumpToCodeCave = offsetAspectRatioCodeCave
                                 - (BaseAddress + offsetAspectRatioToCodeCave + 5);
-            ProcessFunctions.BlockCopy(jumpBackEnable, pokeEnableAspectRatioCodeCave, 1);
+            ProcessFunctions.BlockCopy(jumpToCodeCave, pokeEnableAspectRatioCodeCave, 1);
             //Code cave variables
             ProcessFunctions.WriteMemory(ProcessHandle,
                                          codeCave + 0x10, newAspectRatio);
