@@ -4,11 +4,11 @@ using System.Runtime.InteropServices;
 
 namespace Library.Forms
 {
-    public class TabControlNoFocus : TabControl
+    public class TrackBarNoFocus : TrackBar
     {
         // These are P/Invoke declarations, so we can send messages to Windows
         [DllImport("user32.dll")]
-        public static extern int SendMessage(IntPtr windowHandle, uint message, int lowParam, int highParam);
+        public static extern int SendMessage(IntPtr windowHandle, uint message, int wParam, int lParam);
 
         /// <summary>
         /// The focus rectangle is hidden again each time focus arrives, because the base handler
@@ -20,7 +20,7 @@ namespace Library.Forms
             // WM_UPDATEUISTATE = 0x128 = 296
             // UIS_SET = 1
             // UISF_HIDEFOCUS = 0x01
-            SendMessage(this.Handle, 295 + 1, MakeParam(1, 1), 0);
+            SendMessage(this.Handle, 0x128, MakeParam(1, 1), 0);
         }
 
         /// <summary>
