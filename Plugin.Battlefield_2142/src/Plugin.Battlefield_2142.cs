@@ -6,7 +6,6 @@ using Library.Plugin.Interfaces;
 using Library.Process;
 using System;
 using System.Windows.Forms;
-using ProcessFunctions = Library.Process.ProcessFunctions;
 using Settings = Plugin.Battlefield_2142.Properties.Settings;
 
 namespace Plugin.Battlefield_2142
@@ -95,17 +94,17 @@ namespace Plugin.Battlefield_2142
 
                 var baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
-                var byteArray = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
+                var memory0 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
                 // This is a pointer chain: module base + offset0 gives a pointer, that pointer +
                 // 0x6C gives a second pointer, and that one + 0xC4 holds the float view value.
                 // ToInt32 reads each pointer as a 32-bit address.
-                var byteArray1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray, 0) + offsetAspectRatio1), 4);
-                var byteArray2 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray1, 0) + offsetAspectRatio2a), 4);
-                var fov = BitConverter.ToSingle(byteArray2, 0);
+                var memory1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory0, 0) + offsetAspectRatio1), 4);
+                var memory2 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory1, 0) + offsetAspectRatio2a), 4);
+                var fov = BitConverter.ToSingle(memory2, 0);
 
                 // The base address is shown only when it is non-zero.
-                var baseAddressH = baseAddress > 0 ? $"0x{baseAddress:X}" : string.Empty;
-                Values = new[] { $"{fov:0.#########}", baseAddressH, string.Empty };
+                var baseAddressHex = baseAddress > 0 ? $"0x{baseAddress:X}" : string.Empty;
+                Values = new[] { $"{fov:0.#########}", baseAddressHex, string.Empty };
 
                 ProcessFunctions.CloseMemory(processHandle);
             }
@@ -131,17 +130,17 @@ namespace Plugin.Battlefield_2142
                     var display = new DetectDisplays();
                     // The ratio comes from the detected display resolution, so 1920x1080 gives
                     // 1.7778.
-                    fovRatio = (float)display.HorizontalResolution / (float)display.VerticalResolution;
+                    fovRatio = (float)display.HorizontalResolution / display.VerticalResolution;
                 }
                 else
                 {
                     fovRatio = MathFunctions.GetAspectRatio(Settings.Default.AspectRatio, Settings.Default.AspectX, Settings.Default.AspectY);
                 }
 
-                var byteArray = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
-                var byteArray1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray, 0) + offsetAspectRatio1), 4);
-                var byteArray2 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray1, 0) + offsetAspectRatio2a), 4);
-                var fov = BitConverter.ToSingle(byteArray2, 0);
+                var memory0 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
+                var memory1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory0, 0) + offsetAspectRatio1), 4);
+                var memory2 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory1, 0) + offsetAspectRatio2a), 4);
+                var fov = BitConverter.ToSingle(memory2, 0);
 
                 // Only stock values are rewritten: the default 1.0 or one of the four vehicle
                 // values. Once a widened value is stored it no longer matches, so repeated Enable
@@ -152,13 +151,13 @@ namespace Plugin.Battlefield_2142
                     var nullBytes = BitConverter.GetBytes(fovZero);
                     // The neighbouring field at 2b is zeroed before the view value is written.
                     // Disable keeps the same order.
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray1, 0) + offsetAspectRatio2b), nullBytes, nullBytes.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory1, 0) + offsetAspectRatio2b), nullBytes, nullBytes.Length);
 
                     // The 4:3 ratio is the base the current value is scaled from. For example, a
                     // 16:9 target gives fovRatio 1.7778 against 1.3333.
-                    var xfov = MathFunctions.CalculateFOVRadians(1.333333333f, fovRatio, fov);
-                    var fovBytes = BitConverter.GetBytes(xfov);
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray1, 0) + offsetAspectRatio2a), fovBytes, fovBytes.Length);
+                    var newFovRadians = MathFunctions.CalculateFOVRadians(1.333333333f, fovRatio, fov);
+                    var fovBytes = BitConverter.GetBytes(newFovRadians);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory1, 0) + offsetAspectRatio2a), fovBytes, fovBytes.Length);
                 }
 
                 ProcessFunctions.CloseMemory(processHandle);
@@ -177,15 +176,15 @@ namespace Plugin.Battlefield_2142
 
                 var baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
-                var byteArray = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
-                var byteArray1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray, 0) + offsetAspectRatio1), 4);
+                var memory0 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
+                var memory1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory0, 0) + offsetAspectRatio1), 4);
 
                 var nullBytes = BitConverter.GetBytes(fovZero);
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray1, 0) + offsetAspectRatio2b), nullBytes, nullBytes.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory1, 0) + offsetAspectRatio2b), nullBytes, nullBytes.Length);
 
                 var fovBytes = BitConverter.GetBytes(fovDefault);
                 // The default is written without checking the current value.
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(byteArray1, 0) + offsetAspectRatio2a), fovBytes, fovBytes.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(memory1, 0) + offsetAspectRatio2a), fovBytes, fovBytes.Length);
 
                 ProcessFunctions.CloseMemory(processHandle);
 
@@ -194,7 +193,7 @@ namespace Plugin.Battlefield_2142
         }
 
         /// <summary>
-        ///     Guesses the correct proccessID
+        ///     Guesses the correct processID
         /// </summary>
         /// <returns>
         ///     processID as integer
