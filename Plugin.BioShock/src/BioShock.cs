@@ -126,10 +126,10 @@ namespace Plugin.BioShock
                 var fov = BitConverter.ToSingle(bufferFov, 0);
 
                 // Get Base Address
-                var baseAddressTitle = baseAddress > 0 ? $"0x{baseAddress:X}" : string.Empty;
+                var baseAddressText = baseAddress > 0 ? $"0x{baseAddress:X}" : string.Empty;
 
                 // Update Values
-                Values = new[] { $"{fov:0.########}", baseAddressTitle, string.Empty };
+                Values = new[] { $"{fov:0.########}", baseAddressText, string.Empty };
 
                 // Close Memory
                 CloseMemory(handle);
