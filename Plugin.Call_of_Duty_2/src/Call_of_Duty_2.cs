@@ -131,9 +131,6 @@ namespace Plugin.Call_of_Duty_2
                 {	
                     var displays = new DetectDisplays();
 
-                    int greatestCommonDivisor = MathFunctions.GreatestCommonDivisor(displays.HorizontalResolution,
-                        displays.VerticalResolution);
-
                     // Odd resolutions (e.g. 1366x768) give ugly ratios such as 683:384,
                     // so the raw resolution is used to calculate the aspect ratio.
 
