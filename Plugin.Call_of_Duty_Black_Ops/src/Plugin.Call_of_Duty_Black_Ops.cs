@@ -267,17 +267,17 @@ namespace Plugin.Call_of_Duty_Black_Ops
 				// The base address is read again on every call, so the absolute addresses follow
 				// wherever the module is loaded this time.
 				var processAddress = ProcessFunctions.GetBaseAddress(processID);
-				var valueAspectRatio = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(processAddress + offsetAspectRatio), 4);
+				var aspectRatioPointer = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(processAddress + offsetAspectRatio), 4);
 				// The four bytes at base plus offsetAspectRatio are a 32-bit pointer, and the live
 				// aspect ratio float sits offsetAspectRatioGame (16) bytes past the address it
 				// holds.
-				var valueGameAspectRatio = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(valueAspectRatio, 0) + offsetAspectRatioGame), 4);
-				var value = BitConverter.ToSingle(valueGameAspectRatio, 0);
+				var gameAspectRatioBytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatioGame), 4);
+				var aspectRatio = BitConverter.ToSingle(gameAspectRatioBytes, 0);
 				// Shown as hex, and left empty when no base address was found.
-				var addressOffset = processAddress > 0 ? string.Format("0x{0:X}", processAddress) : string.Empty;
+				var baseAddressHex = processAddress > 0 ? string.Format("0x{0:X}", processAddress) : string.Empty;
 
 				// Update values
-				Values = new string[] { string.Format("{0:0.########}", value), addressOffset, string.Empty };
+				Values = new string[] { string.Format("{0:0.########}", aspectRatio), baseAddressHex, string.Empty };
 
 				// Close process
 				ProcessFunctions.CloseMemory(processHandle);
@@ -349,10 +349,8 @@ namespace Plugin.Call_of_Duty_Black_Ops
 						// NormalX is the whole span without bezels. For example, with 3 displays,
 						// NormalX 5760 and CorrectedX 6056, the left edge is (6056 - 5760) / 2 +
 						// 5760 / 3 = 2068 and the right edge is 2068 + 1920 = 3988.
-						var hudLeftFloat = (displayCorrectedX - displayNormalX) / 2f;
-						var hudWidthFloat = displayNormalX / displayCount;
-						var hudLeft = hudLeftFloat + hudWidthFloat;
 						var hudWidth = displayNormalX / displayCount;
+						var hudLeft = (displayCorrectedX - displayNormalX) / 2f + hudWidth;
 
 						// Memory - HUD
 						hudLeftBytes = BitConverter.GetBytes(hudLeft);
@@ -361,23 +359,23 @@ namespace Plugin.Call_of_Duty_Black_Ops
 				}
 
 				// Memory - Aspect Ratio
-				var valueAspectRatio = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(processAddress + offsetAspectRatio), 4);
+				var aspectRatioPointer = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(processAddress + offsetAspectRatio), 4);
 				var aspectRatioBytes = BitConverter.GetBytes(displayAspectRatio);
 				// Versions below 15 have only the game aspect ratio field. From 15 on, the same
 				// value also goes to the menu field, 256 bytes past the same pointer.
 				if (Properties.Settings.Default.GameVersion < 15)
 				{
-					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(valueAspectRatio, 0) + offsetAspectRatioGame), aspectRatioBytes, aspectRatioBytes.Length);
+					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatioGame), aspectRatioBytes, aspectRatioBytes.Length);
 				}
 				else
 				{
-					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(valueAspectRatio, 0) + offsetAspectRatioMenu), aspectRatioBytes, aspectRatioBytes.Length);
-					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(valueAspectRatio, 0) + offsetAspectRatioGame), aspectRatioBytes, aspectRatioBytes.Length);
+					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatioMenu), aspectRatioBytes, aspectRatioBytes.Length);
+					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatioGame), aspectRatioBytes, aspectRatioBytes.Length);
 				}
 
 				// Memory - Scales
-				var scalePosH = (float)mainHUDV / displayHeight;
-				var scalePosV = (float)displayHeight / mainHUDV;
+				var scalePosH = mainHUDV / displayHeight;
+				var scalePosV = displayHeight / mainHUDV;
 				var scalePosHBytes = BitConverter.GetBytes(scalePosH);
 				var scalePosVBytes = BitConverter.GetBytes(scalePosV);
 
@@ -394,8 +392,7 @@ namespace Plugin.Call_of_Duty_Black_Ops
 				{
 					// The video is placed 240 units right of the left HUD edge. This field is
 					// written only from version 15 on.
-					var videoXFloat = BitConverter.ToSingle(hudLeftBytes, 0) + 240;
-					var videoXBytes = BitConverter.GetBytes(videoXFloat);
+					var videoXBytes = BitConverter.GetBytes(BitConverter.ToSingle(hudLeftBytes, 0) + 240);
 					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(processAddress + offsetLeftHUD + offsetVideoX), videoXBytes, videoXBytes.Length);
 				}
 
@@ -448,8 +445,8 @@ namespace Plugin.Call_of_Duty_Black_Ops
 					displayHeight = Properties.Settings.Default.CorrectedY;
 				}
 
-				var scalePosH = (float)mainHUDV / displayHeight;
-				var scalePosV = (float)displayHeight / mainHUDV;
+				var scalePosH = mainHUDV / displayHeight;
+				var scalePosV = displayHeight / mainHUDV;
 				var scalePosHBytes = BitConverter.GetBytes(scalePosH);
 				var scalePosVBytes = BitConverter.GetBytes(scalePosV);
 				// Disable writes back a 16:9 ratio, a left HUD edge of 0 and a right edge of the
@@ -457,15 +454,15 @@ namespace Plugin.Call_of_Duty_Black_Ops
 				var aspectRatioBytes = BitConverter.GetBytes(1.7777778f);
 
 				// Set HUD values
-				var valueAspectRatio = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(processAddress + offsetAspectRatio), 4);
+				var aspectRatioPointer = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(processAddress + offsetAspectRatio), 4);
 				if (Properties.Settings.Default.GameVersion < 15)
 				{
-					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(valueAspectRatio, 0) + offsetAspectRatioGame), aspectRatioBytes, aspectRatioBytes.Length);
+					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatioGame), aspectRatioBytes, aspectRatioBytes.Length);
 				}
 				else
 				{
-					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(valueAspectRatio, 0) + offsetAspectRatioMenu), aspectRatioBytes, aspectRatioBytes.Length);
-					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(valueAspectRatio, 0) + offsetAspectRatioGame), aspectRatioBytes, aspectRatioBytes.Length);
+					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatioMenu), aspectRatioBytes, aspectRatioBytes.Length);
+					ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatioGame), aspectRatioBytes, aspectRatioBytes.Length);
 				}
 				ProcessFunctions.WriteMemory(processHandle, (IntPtr)(processAddress + offsetLeftHUD), hudLeftBytes, hudLeftBytes.Length);
 				ProcessFunctions.WriteMemory(processHandle, (IntPtr)(processAddress + offsetLeftHUD + offsetRightHUD), hudRightBytes, hudRightBytes.Length);
