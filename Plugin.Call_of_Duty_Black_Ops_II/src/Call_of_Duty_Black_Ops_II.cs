@@ -74,7 +74,7 @@ namespace Plugin.Call_of_Duty_Black_Ops_II
         {
             get
             {
-                return GuessProcessID() > 0 ? true : false;
+                return GuessProcessID() > 0;
             }
         }
 
@@ -89,7 +89,7 @@ namespace Plugin.Call_of_Duty_Black_Ops_II
                 BaseAddress = ProcessFunctions.GetBaseAddress(ProcessId);
                 BaseSize = ProcessFunctions.GetBaseSize(ProcessId);
                 // Succeeds only when a base address was found. The handle is opened either way.
-                return BaseAddress > 0 ? true : false;
+                return BaseAddress > 0;
             }
             return false;
         }
@@ -253,15 +253,15 @@ namespace Plugin.Call_of_Duty_Black_Ops_II
 
         private void StartupAspectRatioScan()
         {
-            int tempOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, startupAspectRatioScan);
+            int scanOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, startupAspectRatioScan);
 
             ProcessFunctions.MemoryProtection oldMemProtect = default(ProcessFunctions.MemoryProtection);
 
-            if (tempOffset > 0)
+            if (scanOffset > 0)
             {
                 // The 4 bytes at match + 6 are read as an absolute address in the game's memory.
-                tempOffset += 6;
-                offsetStartupAspectRatio = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)tempOffset);
+                scanOffset += 6;
+                offsetStartupAspectRatio = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)scanOffset);
                 // Makes the 4 target bytes writable so the repeated writes in Continual can land.
                 // oldMemProtect receives the previous protection.
                 ProcessFunctions.VirtualProtectEx(ProcessHandle, (System.IntPtr)offsetStartupAspectRatio, 4, ProcessFunctions.MemoryProtection.EXECUTE_READWRITE, ref oldMemProtect);
@@ -270,16 +270,16 @@ namespace Plugin.Call_of_Duty_Black_Ops_II
 
         private void RealtimeAspectRatioScan()
         {
-            int tempOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, realtimeAspectRatioScan);
+            int scanOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, realtimeAspectRatioScan);
 
             ProcessFunctions.MemoryProtection oldMemProtect = default(ProcessFunctions.MemoryProtection);
 
-            if (tempOffset > 0)
+            if (scanOffset > 0)
             {
                 // The 4 bytes at match + 3 hold the address of a pointer. The target is that
                 // pointer's value plus offsetRealtimeAspectRatioOffset.
-                tempOffset += 3;
-                int staticOffset = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)tempOffset);
+                scanOffset += 3;
+                int staticOffset = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)scanOffset);
                 int aspectRatioPtr = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)staticOffset);
                 // Rereads the pointer until it is positive, with no pause between reads; this loop
                 // has no other exit, so the thread stays here until the game sets it.
@@ -295,44 +295,44 @@ namespace Plugin.Call_of_Duty_Black_Ops_II
 
         private void RealtimeReferenceAspectRatioScan()
         {
-            int tempOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, realtimeReferenceAspectRatioScan);
+            int scanOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, realtimeReferenceAspectRatioScan);
 
             ProcessFunctions.MemoryProtection oldMemProtect = default(ProcessFunctions.MemoryProtection);
 
-            if (tempOffset > 0)
+            if (scanOffset > 0)
             {
                 // The 4 bytes at match + 10 are read as the target address.
-                tempOffset += 10;
-                offsetRealtimeReferenceAspectRatio = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)tempOffset);
+                scanOffset += 10;
+                offsetRealtimeReferenceAspectRatio = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)scanOffset);
                 ProcessFunctions.VirtualProtectEx(ProcessHandle, (System.IntPtr)offsetRealtimeReferenceAspectRatio, 4, ProcessFunctions.MemoryProtection.EXECUTE_READWRITE, ref oldMemProtect);
             }
         }
 
         private void HudStructScan()
         {
-            int tempOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, hudStructScan);
-            if (tempOffset > 0)
+            int scanOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, hudStructScan);
+            if (scanOffset > 0)
             {
-                tempOffset += 11;
+                scanOffset += 11;
                 // The address read at match + 11 is moved back 4 bytes, and every HUD field offset
                 // declared above counts from that adjusted base.
-                offsetHudStruct = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)tempOffset) - 4;
+                offsetHudStruct = ProcessFunctions.ReadMemory<int>(ProcessHandle, (System.IntPtr)scanOffset) - 4;
             }
         }
 
         private void RenderWidthScan()
         {
-            int tempOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, renderWidthScan);
+            int scanOffset = ProcessFunctions.FindInMemory(ProcessId, (System.IntPtr)BaseAddress, BaseSize, renderWidthScan);
 
             ProcessFunctions.MemoryProtection oldMemProtect = default(ProcessFunctions.MemoryProtection);
 
-            if (tempOffset > 0 && configurationForm.IncreaseRenderWidth)
+            if (scanOffset > 0 && configurationForm.IncreaseRenderWidth)
             {
                 // The target here is the match address itself. It is made writable and written
                 // once, and only when IncreaseRenderWidth is set at the time of the scan.
-                offsetRenderWidth = tempOffset;
-                ProcessFunctions.VirtualProtectEx(ProcessHandle, (System.IntPtr)tempOffset, 4, ProcessFunctions.MemoryProtection.EXECUTE_READWRITE, ref oldMemProtect);
-                ProcessFunctions.WriteMemory(ProcessHandle, (System.IntPtr)tempOffset, renderWidth);
+                offsetRenderWidth = scanOffset;
+                ProcessFunctions.VirtualProtectEx(ProcessHandle, (System.IntPtr)scanOffset, 4, ProcessFunctions.MemoryProtection.EXECUTE_READWRITE, ref oldMemProtect);
+                ProcessFunctions.WriteMemory(ProcessHandle, (System.IntPtr)scanOffset, renderWidth);
             }
         }
     }
