@@ -185,11 +185,11 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3
                                                                               (IntPtr) (baseAddress + offsetAspectRatio),
                                                                               0x04), 0);
 
-                // A zero base address shows as an empty string rather than "0x0".
-                var @base = baseAddress > 0 ? string.Format("0x{0:X}", baseAddress) : string.Empty;
+                // A scaleH base address shows as an empty string rather than "0x0".
+                var baseAddressHex = baseAddress > 0 ? string.Format("0x{0:X}", baseAddress) : string.Empty;
                 // Up to eight decimals, trailing zeros dropped, e.g. 1.7777778 rather than
                 // 1.77777780.
-                Values = new[] { string.Format("{0:0.########}", ratio), @base, string.Empty };
+                Values = new[] { string.Format("{0:0.########}", ratio), baseAddressHex, string.Empty };
 
                 ProcessFunctions.CloseMemory(processHandle);
             }
@@ -212,48 +212,43 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3
 
                 float horizontal;
                 float vertical;
-                byte[] num1;
-                byte[] num2;
+                byte[] hudLeftBytes;
+                byte[] hudRightBytes;
 
                 if (Settings.Default.AutoDetection.Equals(CheckState.Checked))
                 {
-                    var temp = new DetectDisplays();
-                    num1 = BitConverter.GetBytes(Convert.ToSingle(temp.HUDLeft));
+                    var detectDisplays = new DetectDisplays();
+                    hudLeftBytes = BitConverter.GetBytes(Convert.ToSingle(detectDisplays.HUDLeft));
                     // The second value is the absolute right edge (left + width), not a width.
-                    num2 = BitConverter.GetBytes(Convert.ToSingle(temp.HUDLeft + temp.HUDWidth));
+                    hudRightBytes = BitConverter.GetBytes(Convert.ToSingle(detectDisplays.HUDLeft + detectDisplays.HUDWidth));
                     // Aspect ratio written to the game, e.g. 5760 / 1080 = 5.3333.
-                    horizontal = (float) temp.HorizontalResolution/temp.VerticalResolution;
-                    vertical = temp.VerticalResolution;
+                    horizontal = (float) detectDisplays.HorizontalResolution/detectDisplays.VerticalResolution;
+                    vertical = detectDisplays.VerticalResolution;
                 }
                 else
                 {
-                    var displayMode = Settings.Default.DisplayCount;
+                    var displayCount = Settings.Default.DisplayCount;
                     var normalHorizontal = Convert.ToSingle(Settings.Default.NormalX);
-                    var normalVertcal = Convert.ToSingle(Settings.Default.NormalY);
                     var correctedHorizontal = Convert.ToSingle(Settings.Default.CorrectedX);
                     var correctedVertical = Convert.ToSingle(Settings.Default.CorrectedY);
                     horizontal = correctedHorizontal/correctedVertical;
                     vertical = correctedVertical;
                     // One or two displays: the HUD runs from 0 to the normal width.
-                    if (displayMode.Equals(1) || displayMode.Equals(2))
+                    if (displayCount.Equals(1) || displayCount.Equals(2))
                     {
-                        num1 = BitConverter.GetBytes(0f);
-                        num2 = BitConverter.GetBytes(normalHorizontal);
+                        hudLeftBytes = BitConverter.GetBytes(0f);
+                        hudRightBytes = BitConverter.GetBytes(normalHorizontal);
                     }
                     else
                     {
                         // Spans of three or more: the HUD is placed on the middle display. NormalX
                         // is the whole span without bezels. With NormalX 5760, CorrectedX 6056 and
                         // 3 displays, start = 148, slice = 1920, so left = 2068 and right = 3988.
-                        var HUDStart = (correctedHorizontal - normalHorizontal)/2;
-                        var HUDMainLength = normalHorizontal/displayMode;
-                        var HUDEndPoint = HUDMainLength + HUDStart;
-                        // Same value as HUDMainLength; the right edge is one slice past the left
-                        // edge.
-                        var HUDMainWidth = normalHorizontal/displayMode;
+                        var hudWidth = normalHorizontal/displayCount;
+                        var hudLeft = hudWidth + (correctedHorizontal - normalHorizontal)/2;
 
-                        num1 = BitConverter.GetBytes(HUDEndPoint);
-                        num2 = BitConverter.GetBytes(HUDEndPoint + HUDMainWidth);
+                        hudLeftBytes = BitConverter.GetBytes(hudLeft);
+                        hudRightBytes = BitConverter.GetBytes(hudLeft + hudWidth);
                     }
                 }
                 // The aspect ratio is written before any HUD slot.
@@ -265,87 +260,87 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3
                 var H = mainHUDV/vertical;
                 var V = vertical/mainHUDV;
 
-                byte[] zero;
+                byte[] scaleH;
                 // Only versions 5 to 7 honour an unchecked Crosshair setting, by writing 0 instead
                 // of H into every H1/V1 slot. Every other version, and Disable, always writes H.
                 if (Settings.Default.GameVersion >= 5 && Settings.Default.GameVersion <= 7 &&
                     Settings.Default.Crosshair.Equals(CheckState.Unchecked))
                 {
-                    zero = BitConverter.GetBytes(0f);
+                    scaleH = BitConverter.GetBytes(0f);
                 }
                 else
                 {
-                    zero = BitConverter.GetBytes(H);
+                    scaleH = BitConverter.GetBytes(H);
                 }
                 var scaleV = BitConverter.GetBytes(V);
 
-                // Each num1/num2 pair below writes one HUD region's left and right edges, in the
+                // Each hudLeftBytes/hudRightBytes pair below writes one HUD region's left and right edges, in the
                 // order main, Unknown1, Unknown2, Obj.
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD),
-                                                 num1, num1.Length);
+                                                 hudLeftBytes, hudLeftBytes.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetRightHUD),
-                                                 num2, num2.Length);
+                                                 hudRightBytes, hudRightBytes.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetUnknown1LeftHUD),
-                                                 num1, num1.Length);
+                                                 hudLeftBytes, hudLeftBytes.Length);
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr)(baseAddress + offsetLeftHUD - offsetUnknown1RightHUD), num2,
-                                                 num2.Length);
+                                                 (IntPtr)(baseAddress + offsetLeftHUD - offsetUnknown1RightHUD), hudRightBytes,
+                                                 hudRightBytes.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetUnknown2LeftHUD),
-                                                 num1, num1.Length);
+                                                 hudLeftBytes, hudLeftBytes.Length);
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr)(baseAddress + offsetLeftHUD + offsetUnknown2RightHUD), num2,
-                                                 num2.Length);
+                                                 (IntPtr)(baseAddress + offsetLeftHUD + offsetUnknown2RightHUD), hudRightBytes,
+                                                 hudRightBytes.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetObjLeftHUD),
-                                                 num1, num1.Length);
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetObjRightHUD), num2,
-                                                 num2.Length);
+                                                 hudLeftBytes, hudLeftBytes.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetObjRightHUD), hudRightBytes,
+                                                 hudRightBytes.Length);
                 
-                // Scale slots follow the same grouping: H1 and V1 take "zero", H2 and V2 take
+                // Scale slots follow the same grouping: H1 and V1 take scaleH, H2 and V2 take
                 // scaleV.
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleH1), zero,
-                                                 zero.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleH1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleH2),
                                                  scaleV, scaleV.Length);
                 
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleV1), zero,
-                                                 zero.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleV1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleV2),
                                                  scaleV, scaleV.Length);
                 
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleUnknown1H1), zero,
-                                                 zero.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleUnknown1H1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleUnknown1H2),
                                                  scaleV, scaleV.Length);
                 
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleUnknown1V1), zero,
-                                                 zero.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleUnknown1V1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD - offsetScaleUnknown1V2),
                                                  scaleV, scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleUnknown2H1), zero,
-                                                 zero.Length);
+                                                 (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleUnknown2H1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle,
                                                  (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleUnknown2H2), scaleV,
                                                  scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleUnknown2V1), zero,
-                                                 zero.Length);
+                                                 (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleUnknown2V1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle,
                                                  (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleUnknown2V2), scaleV,
                                                  scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleObjH1),
-                                                 zero, zero.Length);
+                                                 scaleH, scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleObjH2),
                                                  scaleV, scaleV.Length);
                 
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleObjV1), zero,
-                                                 zero.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleObjV1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetScaleObjV2), scaleV,
                                                  scaleV.Length);
                 
@@ -368,19 +363,19 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3
                                                                  id);
                 var baseAddress = ProcessFunctions.GetBaseAddress(id);
 
-                var num1 = BitConverter.GetBytes(0f);
+                var hudLeftBytes = BitConverter.GetBytes(0f);
                 float vertical;
-                byte[] num2;
+                byte[] hudRightBytes;
 
                 if (Settings.Default.AutoDetection.Equals(CheckState.Checked))
                 {
-                    var temp = new DetectDisplays();
-                    num2 = BitConverter.GetBytes(Convert.ToSingle(temp.HorizontalResolution));
-                    vertical = temp.VerticalResolution;
+                    var detectDisplays = new DetectDisplays();
+                    hudRightBytes = BitConverter.GetBytes(Convert.ToSingle(detectDisplays.HorizontalResolution));
+                    vertical = detectDisplays.VerticalResolution;
                 }
                 else
                 {
-                    num2 = BitConverter.GetBytes(Convert.ToSingle(Settings.Default.CorrectedX));
+                    hudRightBytes = BitConverter.GetBytes(Convert.ToSingle(Settings.Default.CorrectedX));
                     // Unlike Enable, this uses CorrectedY as an int without converting to float
                     // first; the division below is still float because mainHUDV is float.
                     vertical = Settings.Default.CorrectedY;
@@ -388,87 +383,87 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3
 
                 var H = mainHUDV/vertical;
                 var V = vertical/mainHUDV;
-                var zero = BitConverter.GetBytes(H);
+                var scaleH = BitConverter.GetBytes(H);
                 var scaleV = BitConverter.GetBytes(V);
                 // 1.7777778 is 16 divided by 9 as a float, written regardless of the detected or
                 // configured resolution.
                 var ratio = BitConverter.GetBytes(1.7777778f);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetAspectRatio), ratio, ratio.Length); 
                 // Same slots and order as Enable, but the crosshair setting is ignored here.
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD), num1,
-                                                 num1.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD), hudLeftBytes,
+                                                 hudLeftBytes.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD + offsetRightHUD),
-                                                 num2, num2.Length);
+                                                 hudRightBytes, hudRightBytes.Length);
 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD - offsetUnknown1LeftHUD), num1,
-                                                 num1.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD - offsetUnknown1LeftHUD), hudLeftBytes,
+                                                 hudLeftBytes.Length);
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD - offsetUnknown1RightHUD), num2,
-                                                 num2.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD - offsetUnknown1RightHUD), hudRightBytes,
+                                                 hudRightBytes.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetUnknown2LeftHUD), num1,
-                                                 num1.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetUnknown2LeftHUD), hudLeftBytes,
+                                                 hudLeftBytes.Length);
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetUnknown2RightHUD), num2,
-                                                 num2.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetUnknown2RightHUD), hudRightBytes,
+                                                 hudRightBytes.Length);
 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetObjLeftHUD), num1,
-                                                 num1.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetObjLeftHUD), hudLeftBytes,
+                                                 hudLeftBytes.Length);
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetObjRightHUD), num2,
-                                                 num2.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetObjRightHUD), hudRightBytes,
+                                                 hudRightBytes.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleH1),
-                                                 zero, zero.Length);
+                                                 scaleH, scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleH2),
                                                  scaleV, scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleV1),
-                                                 zero, zero.Length);
+                                                 scaleH, scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleV2),
                                                  scaleV, scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleUnknown1H1), zero,
-                                                 zero.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleUnknown1H1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle,
                                                  (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleUnknown1H2), scaleV,
                                                  scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleUnknown1V1), zero,
-                                                 zero.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleUnknown1V1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle,
                                                  (IntPtr) (baseAddress + offsetLeftHUD - offsetScaleUnknown1V2), scaleV,
                                                  scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleUnknown2H1), zero,
-                                                 zero.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleUnknown2H1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle,
                                                  (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleUnknown2H2), scaleV,
                                                  scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleUnknown2V1), zero,
-                                                 zero.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleUnknown2V1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle,
                                                  (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleUnknown2V2), scaleV,
                                                  scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleObjH1), zero,
-                                                 zero.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleObjH1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle,
                                                  (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleObjH2), scaleV,
                                                  scaleV.Length);
                 
                 ProcessFunctions.WriteMemory(processHandle,
-                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleObjV1), zero,
-                                                 zero.Length);
+                                                 (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleObjV1), scaleH,
+                                                 scaleH.Length);
                 ProcessFunctions.WriteMemory(processHandle,
                                                  (IntPtr) (baseAddress + offsetLeftHUD + offsetScaleObjV2), scaleV,
                                                  scaleV.Length);
