@@ -51,9 +51,9 @@ namespace Plugin.Darkest_of_Days
             // Index is -1 when no item is being drawn, for example with an empty selection.
             if (e.Index >= 0)
             {
-                string n = (string)comboBoxGameVersion.Items[e.Index];
+                string itemText = (string)comboBoxGameVersion.Items[e.Index];
                 using (SolidBrush brush = new SolidBrush(e.ForeColor))
-                    e.Graphics.DrawString(n, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
+                    e.Graphics.DrawString(itemText, e.Font, brush, new Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 

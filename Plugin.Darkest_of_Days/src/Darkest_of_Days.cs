@@ -25,9 +25,7 @@ namespace Plugin.Darkest_of_Days
 
         public override void UpdateOffsets()
         {
-            int gameVersion = Properties.Settings.Default.GameVersion;
-
-            switch (gameVersion)
+            switch (Properties.Settings.Default.GameVersion)
             {
                 case 0:
                 default:
@@ -54,13 +52,13 @@ namespace Plugin.Darkest_of_Days
                 IntPtr processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VMOperation | ProcessFunctions.ProcessAccess.VMRead | ProcessFunctions.ProcessAccess.VMWrite, false, processID);
 
                 int baseAddress = ProcessFunctions.GetBaseAddress(processID);
-                byte[] readFieldOfView = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetFieldOfView), 4);
+                byte[] fieldOfViewBytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetFieldOfView), 4);
                 // The four bytes at that address are read as a single-precision float in the
                 // machine's byte order.
-                float bytesFieldOfView = BitConverter.ToSingle(readFieldOfView, 0);
+                float fieldOfView = BitConverter.ToSingle(fieldOfViewBytes, 0);
 
-                string hexOffsetBaseAddress = baseAddress > 0 ? string.Format("0x{0:X}", baseAddress) : string.Empty;
-                Values = new string[] { string.Format("{0:0.########}", bytesFieldOfView), hexOffsetBaseAddress, string.Empty };
+                string baseAddressHex = baseAddress > 0 ? string.Format("0x{0:X}", baseAddress) : string.Empty;
+                Values = new string[] { string.Format("{0:0.########}", fieldOfView), baseAddressHex, string.Empty };
 
                 ProcessFunctions.CloseMemory(processHandle);
             }
@@ -79,9 +77,9 @@ namespace Plugin.Darkest_of_Days
 
                 // The setting holds tenths of a degree, so the track bar range 450 to 1750 becomes
                 // 45.0 to 175.0. The angle is written as a 4-byte float.
-                float bytesFieldOfView = Properties.Settings.Default.TrackBarValue / 10.0f;
-                byte[] valueFOVbytes = BitConverter.GetBytes(bytesFieldOfView);
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetFieldOfView), valueFOVbytes, 4);
+                float fieldOfView = Properties.Settings.Default.TrackBarValue / 10.0f;
+                byte[] fieldOfViewBytes = BitConverter.GetBytes(fieldOfView);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetFieldOfView), fieldOfViewBytes, 4);
 
                 ProcessFunctions.CloseMemory(processHandle);
             }
@@ -97,8 +95,8 @@ namespace Plugin.Darkest_of_Days
                 IntPtr processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VMOperation | ProcessFunctions.ProcessAccess.VMRead | ProcessFunctions.ProcessAccess.VMWrite, false, processID);
                 int baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
-                byte[] valueFOVbytes = BitConverter.GetBytes(defaultFov);
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetFieldOfView), valueFOVbytes, 4);
+                byte[] fieldOfViewBytes = BitConverter.GetBytes(defaultFov);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetFieldOfView), fieldOfViewBytes, 4);
 
                 ProcessFunctions.CloseMemory(processHandle);
 
