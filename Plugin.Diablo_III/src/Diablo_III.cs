@@ -174,54 +174,54 @@ namespace Plugin.Diablo_III
             // address, and width and height sit at fixed offsets past it. With the default table,
             // a pointer P read from BaseAddress + 15770440 gives width at P + 1268 and height at P
             // + 1272.
-            dynamic offsetSize = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)BaseAddress + offsetRenderSize);
-            dynamic tempOffsetSizeX = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)offsetSize + offsetRenderSizeX);
-            dynamic tempOffsetSizeY = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)offsetSize + offsetRenderSizeY);
+            int renderSizePointer = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)BaseAddress + offsetRenderSize);
+            int renderWidth = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)renderSizePointer + offsetRenderSizeX);
+            int renderHeight = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)renderSizePointer + offsetRenderSizeY);
             // Background size uses its own pointer and offsets, separate from the screen render
             // size.
-            dynamic offsetBackground = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)BaseAddress + offsetBackgroundRenderSize);
-            dynamic tempOffsetBackgroundSizeX = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)offsetBackground + offsetBackgroundRenderSizeX);
-            dynamic tempOffsetBackgroundSizeY = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)offsetBackground + offsetBackgroundRenderSizeY);
+            int backgroundSizePointer = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)BaseAddress + offsetBackgroundRenderSize);
+            int backgroundWidth = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)backgroundSizePointer + offsetBackgroundRenderSizeX);
+            int backgroundHeight = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)backgroundSizePointer + offsetBackgroundRenderSizeY);
 
             // Formatted as hex, e.g. 4194304 shows as 0x400000; zero or less shows N/A.
             Value1 = BaseAddress > 0 ? $"0x{BaseAddress:X}" : "N/A";
             // Shows N/A unless both dimensions are positive, so a zero or unread pointer chain
             // displays N/A rather than a bogus size.
-            Value2 = tempOffsetSizeX > 0 && tempOffsetSizeY > 0 ? string.Format("{0}x{1}", tempOffsetSizeX, tempOffsetSizeY) : "N/A";
-            Value3 = tempOffsetBackgroundSizeX > 0 && tempOffsetBackgroundSizeY > 0 ? string.Format("{0}x{1}", tempOffsetBackgroundSizeX, tempOffsetBackgroundSizeY) : "N/A";
+            Value2 = renderWidth > 0 && renderHeight > 0 ? string.Format("{0}x{1}", renderWidth, renderHeight) : "N/A";
+            Value3 = backgroundWidth > 0 && backgroundHeight > 0 ? string.Format("{0}x{1}", backgroundWidth, backgroundHeight) : "N/A";
         }
 
         public override void Enable()
         {
             base.Enable();
 
-            int yourHorRes;
-            int yourVerRes;
+            int horizontalResolution;
+            int verticalResolution;
 
             // Only Checked auto-detects; Unchecked and Indeterminate both use the stored
             // resolution.
             if (Settings.Default.AutoDetectResolution == CheckState.Checked)
             {
-                yourHorRes = DetectDisplays.HorizontalResolution;
-                yourVerRes = DetectDisplays.VerticalResolution;
+                horizontalResolution = DetectDisplays.HorizontalResolution;
+                verticalResolution = DetectDisplays.VerticalResolution;
             }
             else
             {
-                yourHorRes = Settings.Default.HorizontalResolution;
-                yourVerRes = Settings.Default.VerticalResolution;
+                horizontalResolution = Settings.Default.HorizontalResolution;
+                verticalResolution = Settings.Default.VerticalResolution;
             }
 
             // Pointers are read again here instead of reusing the ones from UpdateValues, so the
             // writes follow whatever the game holds at the moment of enabling.
-            dynamic offsetSize = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)BaseAddress + offsetRenderSize);
-            dynamic offsetBackground = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)BaseAddress + offsetBackgroundRenderSize);
+            int renderSizePointer = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)BaseAddress + offsetRenderSize);
+            int backgroundSizePointer = ProcessFunctions.ReadMemory<int>(ProcessHandle, (IntPtr)BaseAddress + offsetBackgroundRenderSize);
 
             // The same resolution goes into both the screen and background sizes, so the two stay
             // equal after enabling.
-            ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)offsetSize + offsetRenderSizeX, yourHorRes);
-            ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)offsetSize + offsetRenderSizeY, yourVerRes);
-            ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)offsetBackground + offsetBackgroundRenderSizeX, yourHorRes);
-            ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)offsetBackground + offsetBackgroundRenderSizeY, yourVerRes);
+            ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)renderSizePointer + offsetRenderSizeX, horizontalResolution);
+            ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)renderSizePointer + offsetRenderSizeY, verticalResolution);
+            ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)backgroundSizePointer + offsetBackgroundRenderSizeX, horizontalResolution);
+            ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)backgroundSizePointer + offsetBackgroundRenderSizeY, verticalResolution);
         }
     }
 }
