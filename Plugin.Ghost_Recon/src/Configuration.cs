@@ -70,13 +70,13 @@ namespace Plugin.Ghost_Recon
                 this.numericTextBoxAspectRatioY.Visible = false;
                 this.numericTextBoxAutoAspectRatioX.Visible = true;
                 this.numericTextBoxAutoAspectRatioY.Visible = true;
-                DetectDisplays Displays = new DetectDisplays();
+                DetectDisplays displays = new DetectDisplays();
                 // The screen size is reduced by its GCD to the smallest whole ratio. For 1920x1080
                 // the GCD is 120, giving 16:9. For 2560x1600 the GCD is 320, giving 8:5, not
                 // 16:10.
-                int Divisor = MathFunctions.GreatestCommonDivisor(Displays.HorizontalResolution, Displays.VerticalResolution);
-                this.numericTextBoxAutoAspectRatioX.Text = (Displays.HorizontalResolution / Divisor).ToString();
-                this.numericTextBoxAutoAspectRatioY.Text = (Displays.VerticalResolution / Divisor).ToString();
+                int divisor = MathFunctions.GreatestCommonDivisor(displays.HorizontalResolution, displays.VerticalResolution);
+                this.numericTextBoxAutoAspectRatioX.Text = (displays.HorizontalResolution / divisor).ToString();
+                this.numericTextBoxAutoAspectRatioY.Text = (displays.VerticalResolution / divisor).ToString();
             }
             else
             {
@@ -240,10 +240,10 @@ namespace Plugin.Ghost_Recon
                 this.numericTextBoxAspectRatioY.Visible = false;
                 this.numericTextBoxAutoAspectRatioX.Visible = true;
                 this.numericTextBoxAutoAspectRatioY.Visible = true;
-                DetectDisplays Displays = new DetectDisplays();
-                int Divisor = MathFunctions.GreatestCommonDivisor(Displays.HorizontalResolution, Displays.VerticalResolution);
-                this.numericTextBoxAutoAspectRatioX.Text = (Displays.HorizontalResolution / Divisor).ToString();
-                this.numericTextBoxAutoAspectRatioY.Text = (Displays.VerticalResolution / Divisor).ToString();
+                DetectDisplays displays = new DetectDisplays();
+                int divisor = MathFunctions.GreatestCommonDivisor(displays.HorizontalResolution, displays.VerticalResolution);
+                this.numericTextBoxAutoAspectRatioX.Text = (displays.HorizontalResolution / divisor).ToString();
+                this.numericTextBoxAutoAspectRatioY.Text = (displays.VerticalResolution / divisor).ToString();
             }
             else
             {

@@ -59,10 +59,8 @@ namespace Plugin.Ghost_Recon
 
         public override void UpdateOffsets()
         {
-            var gameVersion = Properties.Settings.Default.GameVersion;
-
             // Any GameVersion other than 0 goes to default, which holds the same offsets.
-            switch (gameVersion)
+            switch (Properties.Settings.Default.GameVersion)
             {
                 case 0:
                     this.offsetFieldOfView0 = 0x4D20FC;
@@ -125,12 +123,12 @@ namespace Plugin.Ghost_Recon
 
                 // The value at base + offsetFieldOfView0 is a 32-bit pointer, and the FOV float
                 // sits 0xE8 bytes past it.
-                var value0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + this.offsetFieldOfView0), 4);
-                var value1 = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(value0, 0) + this.offsetFieldOfView1), 4);
-                var fovValue = BitConverter.ToSingle(value1, 0);
+                var fieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + this.offsetFieldOfView0), 4);
+                var fieldOfViewBytes = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(fieldOfViewPointer, 0) + this.offsetFieldOfView1), 4);
+                var fovValue = BitConverter.ToSingle(fieldOfViewBytes, 0);
 
                 // The value is read as radians and shown in degrees.
-                fovValue = (float)MathFunctions.RadiansToDegrees(fovValue);
+                fovValue = MathFunctions.RadiansToDegrees(fovValue);
 
                 // The address is left blank when no base address is found.
                 var baseAddressHex = baseAddress > 0 ? string.Format("0x{0:X}", baseAddress) : string.Empty;
@@ -184,7 +182,7 @@ namespace Plugin.Ghost_Recon
 
                 // The pointer is read before the caves are written and is used by the final FOV
                 // write.
-                var value0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + this.offsetFieldOfView0), 4);
+                var fieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + this.offsetFieldOfView0), 4);
 
                 // A ZoomSpeed setting other than 0 or 1 leaves the speed at 0.
                 var zoomSpeed = 0f;
@@ -226,9 +224,9 @@ namespace Plugin.Ghost_Recon
                         // byte just past the 6-byte patch site. For example, with a cave at
                         // 0x100000, a 23-byte cave and base 0x400000, this is 0x400000 + 0x41E937
                         // + 6 - 0x100017 = 0x71E926.
-                        var offsetPokeIn = baseAddress + this.offsetPokeIn + 6 - ((int)allocPokeZoomIn + this.pokeZoomIn.Length);
+                        var jumpBackZoomIn = baseAddress + this.offsetPokeIn + 6 - ((int)allocPokeZoomIn + this.pokeZoomIn.Length);
 
-                        Buffer.BlockCopy(BitConverter.GetBytes(offsetPokeIn), 0, this.pokeZoomIn, 19, 4);
+                        Buffer.BlockCopy(BitConverter.GetBytes(jumpBackZoomIn), 0, this.pokeZoomIn, 19, 4);
 
                         ProcessFunctions.WriteMemory(handle, allocPokeZoomIn, this.pokeZoomIn, this.pokeZoomIn.Length);
                         // Displacement from the patch site to the cave, measured from 5 bytes past
@@ -241,23 +239,23 @@ namespace Plugin.Ghost_Recon
                         Buffer.BlockCopy(BitConverter.GetBytes((int)allocPokeZoomOut + 26), 0, this.pokeZoomOut, 6, 4);
 
                         // Same arithmetic as the zoom-in cave, using the second patch site.
-                        var offsetPokeOut = baseAddress + this.offsetPokeOut + 6 - ((int)allocPokeZoomOut + this.pokeZoomOut.Length);
+                        var jumpBackZoomOut = baseAddress + this.offsetPokeOut + 6 - ((int)allocPokeZoomOut + this.pokeZoomOut.Length);
 
-                        Buffer.BlockCopy(BitConverter.GetBytes(offsetPokeOut), 0, this.pokeZoomOut, 19, 4);
+                        Buffer.BlockCopy(BitConverter.GetBytes(jumpBackZoomOut), 0, this.pokeZoomOut, 19, 4);
 
                         ProcessFunctions.WriteMemory(handle, allocPokeZoomOut, this.pokeZoomOut, this.pokeZoomOut.Length);
                         Buffer.BlockCopy(BitConverter.GetBytes(this.offsetCodeCaveZoomOut - (baseAddress + this.offsetPokeOut) - 0x05), 0, this.pokeOutEnable, 1, 4);
                         ProcessFunctions.WriteMemory(handle, (IntPtr)(baseAddress + this.offsetPokeOut), this.pokeOutEnable, this.pokeOutEnable.Length);
 
                         // Initial FOV
-                        var readValue0 = ProcessFunctions.ReadMemory(handle, (IntPtr)this.offsetFieldOfViewInitial0, 4);
+                        var initialFieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)this.offsetFieldOfViewInitial0, 4);
                         // This pointer chain starts from an absolute address, unlike
                         // offsetFieldOfView0, which is added to the module base.
-                        readValue0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(readValue0, 0) + this.offsetFieldOfViewInitial1), 4);
-                        readValue0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(readValue0, 0) + this.offsetFieldOfViewInitial2), 4);
-                        readValue0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(readValue0, 0) + this.offsetFieldOfViewInitial3), 4);
+                        initialFieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(initialFieldOfViewPointer, 0) + this.offsetFieldOfViewInitial1), 4);
+                        initialFieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(initialFieldOfViewPointer, 0) + this.offsetFieldOfViewInitial2), 4);
+                        initialFieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(initialFieldOfViewPointer, 0) + this.offsetFieldOfViewInitial3), 4);
 
-                        ProcessFunctions.WriteMemory(handle, (IntPtr)BitConverter.ToInt32(readValue0, 0), fovBytes, fovBytes.Length);
+                        ProcessFunctions.WriteMemory(handle, (IntPtr)BitConverter.ToInt32(initialFieldOfViewPointer, 0), fovBytes, fovBytes.Length);
                     }
                 }
 
@@ -266,7 +264,7 @@ namespace Plugin.Ghost_Recon
                 ProcessFunctions.WriteMemory(handle, (IntPtr)this.offsetCodeCaveZoomOut + 26, zoomSpeedBytes, zoomSpeedBytes.Length);
 
                 // FOV
-                ProcessFunctions.WriteMemory(handle, (IntPtr)(BitConverter.ToInt32(value0, 0) + this.offsetFieldOfView1), fovBytes, fovBytes.Length);
+                ProcessFunctions.WriteMemory(handle, (IntPtr)(BitConverter.ToInt32(fieldOfViewPointer, 0) + this.offsetFieldOfView1), fovBytes, fovBytes.Length);
 
                 ProcessFunctions.CloseMemory(handle);
             }
@@ -296,16 +294,16 @@ namespace Plugin.Ghost_Recon
                 ProcessFunctions.WriteMemory(handle, (IntPtr)(baseAddress + this.offsetPokeIn), this.pokeInDisable, this.pokeInDisable.Length);
                 ProcessFunctions.WriteMemory(handle, (IntPtr)(baseAddress + this.offsetPokeOut), this.pokeOutDisable, this.pokeOutDisable.Length);
 
-                var value0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + this.offsetFieldOfView0), 4);
-                ProcessFunctions.WriteMemory(handle, (IntPtr)(BitConverter.ToInt32(value0, 0) + this.offsetFieldOfView1), fovBytes, fovBytes.Length);
+                var fieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + this.offsetFieldOfView0), 4);
+                ProcessFunctions.WriteMemory(handle, (IntPtr)(BitConverter.ToInt32(fieldOfViewPointer, 0) + this.offsetFieldOfView1), fovBytes, fovBytes.Length);
 
                 // Initial FOV
-                var readValue0 = ProcessFunctions.ReadMemory(handle, (IntPtr)this.offsetFieldOfViewInitial0, 4);
-                readValue0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(readValue0, 0) + this.offsetFieldOfViewInitial1), 4);
-                readValue0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(readValue0, 0) + this.offsetFieldOfViewInitial2), 4);
-                readValue0 = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(readValue0, 0) + this.offsetFieldOfViewInitial3), 4);
+                var initialFieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)this.offsetFieldOfViewInitial0, 4);
+                initialFieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(initialFieldOfViewPointer, 0) + this.offsetFieldOfViewInitial1), 4);
+                initialFieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(initialFieldOfViewPointer, 0) + this.offsetFieldOfViewInitial2), 4);
+                initialFieldOfViewPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(initialFieldOfViewPointer, 0) + this.offsetFieldOfViewInitial3), 4);
 
-                ProcessFunctions.WriteMemory(handle, (IntPtr)BitConverter.ToInt32(readValue0, 0), fovBytes, fovBytes.Length);
+                ProcessFunctions.WriteMemory(handle, (IntPtr)BitConverter.ToInt32(initialFieldOfViewPointer, 0), fovBytes, fovBytes.Length);
 
                 ProcessFunctions.CloseMemory(handle);
 
