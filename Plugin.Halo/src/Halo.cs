@@ -63,10 +63,8 @@ namespace Plugin.Halo
         /// </summary>
         public override void UpdateOffsets()
         {
-            int version = Properties.Settings.Default.GameVersion;
-
             // Every offset is relative to the base address of the game process's main module.
-            switch (version)
+            switch (Properties.Settings.Default.GameVersion)
             {
                 // Any version without its own case gets the same offsets as version 0.
                 default:
@@ -103,17 +101,17 @@ namespace Plugin.Halo
             if (processId > 0)
             {
                 // Gets process handle.
-                IntPtr processHandle = ProcessFunctions.OpenProcess((ProcessFunctions.ProcessAccess)(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite), false, processId);
+                IntPtr processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false, processId);
 
                 // Gets base address.
                 int baseAddress = ProcessFunctions.GetBaseAddress(processId);
 
                 // The 4 bytes read here are taken as a float by BitConverter in the host's byte
                 // order.
-                byte[] readMemory = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + this.offsetOldFov), 4);
+                byte[] oldFovBytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + this.offsetOldFov), 4);
 
                 // Gets current value as a float (4 bytes).
-                float oldFov = BitConverter.ToSingle(readMemory, 0);
+                float oldFov = BitConverter.ToSingle(oldFovBytes, 0);
 
                 // Formats value as hex.
                 string baseAddressHex = baseAddress > 0 ? string.Format("0x{0:X}", baseAddress) : string.Empty;
@@ -145,7 +143,7 @@ namespace Plugin.Halo
                 this.Enabled = true;
 
                 // Gets process handle.
-                IntPtr processHandle = ProcessFunctions.OpenProcess((ProcessFunctions.ProcessAccess)(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite), false, processId);
+                IntPtr processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false, processId);
 
                 // Gets base address.
                 int baseAddress = ProcessFunctions.GetBaseAddress(processId);
@@ -178,10 +176,10 @@ namespace Plugin.Halo
                 }
 
                 // Reads current field-of-view state.
-                byte[] readMemory = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + this.offsetOldFov), 4);
+                byte[] oldFovBytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + this.offsetOldFov), 4);
 
                 // Calculates field of view.
-                float oldFov = BitConverter.ToSingle(readMemory, 0);
+                float oldFov = BitConverter.ToSingle(oldFovBytes, 0);
                 // The original field of view is always read from offsetOldFov and the result goes
                 // to offsetNewFov, so repeated Enable calls start from the same value and do not
                 // compound. 4:3 is passed as the base aspect ratio.
@@ -211,7 +209,7 @@ namespace Plugin.Halo
             if (processId > 0)
             {
                 // Gets process handle.
-                IntPtr processHandle = ProcessFunctions.OpenProcess((ProcessFunctions.ProcessAccess)(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite), false, processId);
+                IntPtr processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false, processId);
 
                 // Gets base address.
                 int baseAddress = ProcessFunctions.GetBaseAddress(processId);
