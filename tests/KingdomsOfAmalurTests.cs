@@ -6,7 +6,7 @@ using Xunit;
 namespace Fixer.Tests
 {
     /// <summary>
-    /// The two Kingdoms of Amalur plugins: 016 (its own IFixer) and 015 (BasePlugin, with a
+    /// The two Kingdoms of Amalur plugins: 016 (its own IFixer) and Plugin.Kingdoms_of_Amalur_Reckoning (BasePlugin, with a
     /// thread and a hotkey).
     /// </summary>
     public class KingdomsOfAmalurTests

@@ -103,8 +103,8 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                 // value is the distance from the end of the cave back to the byte after the
                 // five-byte patch at offsetPoke. It fills the last four bytes of the cave (indexes
                 // 13 to 16).
-                int jumpToCave = BaseAddress + offsetPoke + pokeEnable.Length - (offsetCodeCave + pokeCodeCave1.Length);
-                ProcessFunctions.BlockCopy(jumpToCave, pokeCodeCave1, 13);
+                int returnJump = BaseAddress + offsetPoke + pokeEnable.Length - (offsetCodeCave + pokeCodeCave1.Length);
+                ProcessFunctions.BlockCopy(returnJump, pokeCodeCave1, 13);
                 // The cave is written before the game code is redirected, so the game never jumps
                 // into memory that is still empty.
                 ProcessFunctions.WriteMemory(ProcessHandle, codeCave, pokeCodeCave1);
@@ -112,8 +112,8 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                 // This is the distance from the end of the patch at offsetPoke to the start of the
                 // cave. It goes into bytes 1 to 4 of pokeEnable, the jump that leads into the
                 // cave.
-                int returnJump = offsetCodeCave - (BaseAddress + offsetPoke + 5);
-                ProcessFunctions.BlockCopy(returnJump, pokeEnable, 1);
+                int jumpToCave = offsetCodeCave - (BaseAddress + offsetPoke + 5);
+                ProcessFunctions.BlockCopy(jumpToCave, pokeEnable, 1);
                 ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)BaseAddress + offsetPoke, pokeEnable);
             }
 			#endregion
@@ -139,12 +139,12 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                     // The return lands past all six patched bytes, and pokeEnableFieldOfView is as
                     // long as pokeDisableFieldOfView so the whole span is overwritten and later
                     // restored.
-                    int jumpToCave2 = BaseAddress + offsetPoke2 + pokeEnableFieldOfView.Length - (offsetCodeCave2 + pokeCodeCave2.Length);
-                    ProcessFunctions.BlockCopy(jumpToCave2, pokeCodeCave2, 17);
+                    int returnJump2 = BaseAddress + offsetPoke2 + pokeEnableFieldOfView.Length - (offsetCodeCave2 + pokeCodeCave2.Length);
+                    ProcessFunctions.BlockCopy(returnJump2, pokeCodeCave2, 17);
                     ProcessFunctions.WriteMemory(ProcessHandle, codeCave2, pokeCodeCave2);
 
-                    int returnJump2 = offsetCodeCave2 - (BaseAddress + offsetPoke2 + 5);
-                    ProcessFunctions.BlockCopy(returnJump2, pokeEnableFieldOfView, 1);
+                    int jumpToCave2 = offsetCodeCave2 - (BaseAddress + offsetPoke2 + 5);
+                    ProcessFunctions.BlockCopy(jumpToCave2, pokeEnableFieldOfView, 1);
                     ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)BaseAddress + offsetPoke2, pokeEnableFieldOfView);
 
                     // Integer division. With the defaults, 6056 / 3 = 2018, and 2018 / 2 = 1009.
@@ -165,14 +165,14 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                 offsetCodeCave3 = (int)codeCave3;
                 if (codeCave3 != IntPtr.Zero)
                 {
-                    int jumpToCave3 = BaseAddress + offsetPoke3 + pokeEnable3.Length - (offsetCodeCave3 + pokeCodeCave3.Length);
-                    ProcessFunctions.BlockCopy(jumpToCave3, pokeCodeCave3, 10);
+                    int returnJump3 = BaseAddress + offsetPoke3 + pokeEnable3.Length - (offsetCodeCave3 + pokeCodeCave3.Length);
+                    ProcessFunctions.BlockCopy(returnJump3, pokeCodeCave3, 10);
                     ProcessFunctions.WriteMemory(ProcessHandle, codeCave3, pokeCodeCave3);
 
                     // The jump into the third cave is only prepared here. The hotkey in Continual
                     // writes or restores it.
-                    int returnJump3 = offsetCodeCave3 - (BaseAddress + offsetPoke3 + 5);
-                    ProcessFunctions.BlockCopy(returnJump3, pokeEnable3, 1);
+                    int jumpToCave3 = offsetCodeCave3 - (BaseAddress + offsetPoke3 + 5);
+                    ProcessFunctions.BlockCopy(jumpToCave3, pokeEnable3, 1);
                 }
             }
 			#endregion
@@ -201,7 +201,7 @@ namespace Plugin.Kingdoms_of_Amalur_Reckoning
                 // This is written at cave offset 3, over the zero bytes in pokeCodeCave1, and it
                 // is rewritten on every pass so slider changes take effect. With the defaults,
                 // 1300 / 10 / 3 ≈ 43.33.
-                var fieldOfView = (float)(Properties.Settings.Default.TrackBarValue / 10f) / (float)displayCount;
+                var fieldOfView = Properties.Settings.Default.TrackBarValue / 10f / displayCount;
                 ProcessFunctions.WriteMemory(ProcessHandle, (IntPtr)offsetCodeCave + 0x3, fieldOfView);
 				#endregion
 				#region Toggle quest dialog functionality
