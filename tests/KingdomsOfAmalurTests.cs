@@ -6,8 +6,8 @@ using Xunit;
 namespace Fixer.Tests
 {
     /// <summary>
-    /// The two Kingdoms of Amalur plugins: 016 (its own IFixer) and Plugin.Kingdoms_of_Amalur_Reckoning (BasePlugin, with a
-    /// thread and a hotkey).
+    /// The two Kingdoms of Amalur plugins: Plugin.Kingdoms_of_Amalure_Reckoning (its own IFixer)
+    /// and Plugin.Kingdoms_of_Amalur_Reckoning (BasePlugin, with a thread and a hotkey).
     /// </summary>
     public class KingdomsOfAmalurTests
     {

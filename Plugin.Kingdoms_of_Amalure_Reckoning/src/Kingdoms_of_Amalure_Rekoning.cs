@@ -102,8 +102,7 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
         {
             // Cases are keyed by the dialog's combo index. Each call builds new arrays, so the
             // displacements Enable copies into them last only for that call.
-            int version = Properties.Settings.Default.GameVersion;
-            switch (version)
+            switch (Properties.Settings.Default.GameVersion)
             {
                 // Differs from Steam 1.0.1 only in the four offsets. The byte tables are
                 // identical.
@@ -223,14 +222,14 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                 // Shown in hex, so 4194304 shows as 0x400000. It is left blank when the lookup
                 // gives zero or less.
                 int baseAddress = ProcessFunctions.GetBaseAddress(pid);
-                string sbase;
+                string baseAddressHex;
                 if (baseAddress > 0)
-                    sbase = string.Format("0x{0:X}", baseAddress);
+                    baseAddressHex = string.Format("0x{0:X}", baseAddress);
                 else
-                    sbase = string.Empty;
+                    baseAddressHex = string.Empty;
 
                 // The FOV shown is the saved setting. It is not read back from the game.
-                values = new string[] { string.Empty, $"{Convert.ToInt16(Properties.Settings.Default.Fov)}", sbase };
+                values = new string[] { string.Empty, $"{Convert.ToInt16(Properties.Settings.Default.Fov)}", baseAddressHex };
 
                 ProcessFunctions.CloseMemory(processHandle);
             }
@@ -258,29 +257,29 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                     // Cleared before writing, so repeated Enable calls leave the patched code
                     // alone until Disable calls Reset.
                     initial = false;
-                    // Overwite original code with NOPs
+                    // Overwrite original code with NOPs
                     ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetnop), pokeEnable1, 5);
-                    // Overwite original code with NOPs
+                    // Overwrite original code with NOPs
                     if (offsetnop1 > 0)
                         ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetnop1), pokeEnable2, 5);
                     // Allocate memory faroff to store shellcode
-                    nint L1 = ProcessFunctions.AllocateMemory(processHandle, pokeCodeCave1.Length);
-                    offsetCodeCave = (int)L1;
+                    nint codeCave1Address = ProcessFunctions.AllocateMemory(processHandle, pokeCodeCave1.Length);
+                    offsetCodeCave = (int)codeCave1Address;
                     // Allocate memory faroff to store shellcode
-                    nint L2 = offsetPoke2 > 0 ? ProcessFunctions.AllocateMemory(processHandle, pokeCodeCave2.Length) : 0;
+                    nint codeCave2Address = offsetPoke2 > 0 ? ProcessFunctions.AllocateMemory(processHandle, pokeCodeCave2.Length) : 0;
                     // Each cave ends with a jump back whose displacement fills its last four bytes
                     // (index 13 of 17, index 17 of 21). That displacement is counted from the
                     // cave's end.
-                    offsetCodeCave2 = (int)L2;
-                    if (!L1.Equals(null))
+                    offsetCodeCave2 = (int)codeCave2Address;
+                    if (!codeCave1Address.Equals(null))
                     {
                         // Code caves aren't near original write
                         // Calculate the jump from code cave to original code
-                        int relAddr = (baseAddress + offsetPoke + 5) - ((int)L1 + pokeCodeCave1.Length);
-                        // Resolvee shell code to reference original code
+                        int relAddr = (baseAddress + offsetPoke + 5) - ((int)codeCave1Address + pokeCodeCave1.Length);
+                        // Resolve shell code to reference original code
                         System.Buffer.BlockCopy(BitConverter.GetBytes(relAddr), 0, pokeCodeCave1, 13, 4);
                         // Write code cave
-                        ProcessFunctions.WriteMemory(processHandle, L1, pokeCodeCave1, pokeCodeCave1.Length);
+                        ProcessFunctions.WriteMemory(processHandle, codeCave1Address, pokeCodeCave1, pokeCodeCave1.Length);
                         // Calculate jump from original code to code cave
                         relAddr = (offsetCodeCave) - (baseAddress + offsetPoke + 0x5);
                         // A displacement counts from the byte after the 5-byte jump. A jump at
@@ -296,10 +295,10 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                         // Code caves aren't near original write
                         // Calculate the jump from code cave to original code
                         relAddr = (baseAddress + offsetPoke2 + 0x6) - (offsetCodeCave2 + pokeCodeCave2.Length);
-                        // Resolvee shell code to reference original code
+                        // Resolve shell code to reference original code
                         System.Buffer.BlockCopy(BitConverter.GetBytes(relAddr), 0, pokeCodeCave2, 17, 4);
                         // Write code cave
-                        ProcessFunctions.WriteMemory(processHandle, L2, pokeCodeCave2, pokeCodeCave2.Length);
+                        ProcessFunctions.WriteMemory(processHandle, codeCave2Address, pokeCodeCave2, pokeCodeCave2.Length);
                         // Calculate jump from original code to code cave
                         relAddr = (offsetCodeCave2 - ((baseAddress + offsetPoke2) + 0x5));
                         // The FOV hook writes five bytes, but the cave returns to offsetPoke2 + 6.
@@ -311,24 +310,24 @@ namespace Plugin.Kingdoms_of_Amalure_Reckoning
                         ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetPoke2), pokeEnable_fov, pokeEnable_fov.Length);
 
                         //The width is divided by three and by two, checked as a short and written as four bytes
-                        int valueCame = Properties.Settings.Default.NormalX / 3 / 2;
+                        int halfDisplayWidth = Properties.Settings.Default.NormalX / 3 / 2;
                         // The defaults give 5760 / 3 / 2 = 960. Convert.ToInt16 throws
                         // OverflowException once the result passes 32767, which happens for widths
                         // of 196608 and up.
-                        byte[] codeCave1 = BitConverter.GetBytes((int)Convert.ToInt16(valueCame));
+                        byte[] halfDisplayWidthBytes = BitConverter.GetBytes((int)Convert.ToInt16(halfDisplayWidth));
                         // Lands on the placeholder bytes at offset 6 of pokeCodeCave2. These are
                         // filled in only after the cave itself has been written.
-                        ProcessFunctions.WriteMemory(processHandle, (IntPtr)offsetCodeCave2 + 0x06, codeCave1, 4);
+                        ProcessFunctions.WriteMemory(processHandle, (IntPtr)offsetCodeCave2 + 0x06, halfDisplayWidthBytes, 4);
                         }
 
                         //Write the Fov
-                        float valueFOV = Properties.Settings.Default.Fov / (float)3;
+                        float valueFOV = Properties.Settings.Default.Fov / 3f;
                         // Stored as a third of the setting. Dividing by a float keeps the
                         // fraction: 120 becomes 40.0f and 100 becomes 33.333f, not 33.
-                        byte[] codeCave = BitConverter.GetBytes(valueFOV);
+                        byte[] fovBytes = BitConverter.GetBytes(valueFOV);
                         // Offset 3 is the first of the four placeholder zero bytes in
                         // pokeCodeCave1.
-                        ProcessFunctions.WriteMemory(processHandle, (IntPtr)offsetCodeCave + 0x00000003, codeCave, 4);
+                        ProcessFunctions.WriteMemory(processHandle, (IntPtr)offsetCodeCave + 0x00000003, fovBytes, 4);
                     }
                 }
 
