@@ -185,7 +185,7 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3
                                                                               (IntPtr) (baseAddress + offsetAspectRatio),
                                                                               0x04), 0);
 
-                // A scaleH base address shows as an empty string rather than "0x0".
+                // A zero base address shows as an empty string rather than "0x0".
                 var baseAddressHex = baseAddress > 0 ? string.Format("0x{0:X}", baseAddress) : string.Empty;
                 // Up to eight decimals, trailing zeros dropped, e.g. 1.7777778 rather than
                 // 1.77777780.
@@ -274,8 +274,8 @@ namespace Plugin.Call_of_Duty_Modern_Warfare_3
                 }
                 var scaleV = BitConverter.GetBytes(V);
 
-                // Each hudLeftBytes/hudRightBytes pair below writes one HUD region's left and right edges, in the
-                // order main, Unknown1, Unknown2, Obj.
+                // Each hudLeftBytes/hudRightBytes pair below writes one HUD region's left and right
+                // edges, in the order main, Unknown1, Unknown2, Obj.
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr) (baseAddress + offsetLeftHUD),
                                                  hudLeftBytes, hudLeftBytes.Length);
                 ProcessFunctions.WriteMemory(processHandle, (IntPtr)(baseAddress + offsetLeftHUD + offsetRightHUD),
