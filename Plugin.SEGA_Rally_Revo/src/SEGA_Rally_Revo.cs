@@ -37,18 +37,17 @@ namespace Plugin.SEGA_Rally_Revo
 		public override void UpdateOffsets()
 		{
 			// Every GameVersion value sets the same pair of offsets.
-			int num = Settings.Default.GameVersion;
-			if (num != 0)
+			switch (Settings.Default.GameVersion)
 			{
+				case 0:
+					offsetAspectRatio0 = 5587080;
+					offsetAspectRatio1 = 16;
+					break;
+				default:
+					offsetAspectRatio0 = 5587080;
+					offsetAspectRatio1 = 16;
+					break;
 			}
-			else
-			{
-				offsetAspectRatio0 = 5587080;
-				offsetAspectRatio1 = 16;
-				return;
-			}
-			offsetAspectRatio0 = 5587080;
-			offsetAspectRatio1 = 16;
 		}
 
 		public override void UpdateValues()
@@ -62,25 +61,25 @@ namespace Plugin.SEGA_Rally_Revo
 			{
 				IntPtr handle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_OPERATION | ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE, false, processID);
 				int baseAddress = ProcessFunctions.GetBaseAddress(processID);
-				byte[] buffer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
+				byte[] aspectRatioPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
 				// The value sits behind one pointer: a 32-bit address is read at base +
 				// offsetAspectRatio0, and the float lies 16 bytes past that address.
-				byte[] array = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(buffer, 0) + offsetAspectRatio1), 4);
-				float num = BitConverter.ToSingle(array, 0);
-				string text;
+				byte[] aspectRatioBytes = ProcessFunctions.ReadMemory(handle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatio1), 4);
+				float aspectRatio = BitConverter.ToSingle(aspectRatioBytes, 0);
+				string baseAddressHex;
 				if (baseAddress > 0)
 				{
-					text = $"0x{baseAddress:X}";
+					baseAddressHex = $"0x{baseAddress:X}";
 				}
 				else
 				{
-					text = string.Empty;
+					baseAddressHex = string.Empty;
 				}
 				// The order matches ValuesTitles: ratio, base address, empty.
 				Values = new string[]
 				{
-					$"{num:0.########}",
-					text,
+					$"{aspectRatio:0.########}",
+					baseAddressHex,
 					string.Empty
 				};
 				ProcessFunctions.CloseMemory(handle);
@@ -97,22 +96,22 @@ namespace Plugin.SEGA_Rally_Revo
 				Enabled = true;
 				IntPtr handle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_OPERATION | ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE, false, processID);
 				int baseAddress = ProcessFunctions.GetBaseAddress(processID);
-				float num;
+				float aspectRatio;
 				if (Settings.Default.AutoDetection.Equals(CheckState.Checked))
 				{
 					DetectDisplays detectDisplays = new DetectDisplays();
 					// For example, 2560 / 1440 gives 1.7777778 and 3440 / 1440 gives about
 					// 2.3888889.
-					num = (float)detectDisplays.HorizontalResolution / (float)detectDisplays.VerticalResolution;
+					aspectRatio = (float)detectDisplays.HorizontalResolution / detectDisplays.VerticalResolution;
 				}
 				else
 				{
-					num = MathFunctions.GetAspectRatio(Settings.Default.AspectRatio, Settings.Default.AspectX, Settings.Default.AspectY);
+					aspectRatio = MathFunctions.GetAspectRatio(Settings.Default.AspectRatio, Settings.Default.AspectX, Settings.Default.AspectY);
 				}
 				// The game reads a 4-byte single-precision float, so the ratio is written as one.
-				byte[] bytes = BitConverter.GetBytes(num);
-				byte[] buffer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
-				ProcessFunctions.WriteMemory(handle, (IntPtr)(BitConverter.ToInt32(buffer, 0) + offsetAspectRatio1), bytes, bytes.Length);
+				byte[] aspectRatioBytes = BitConverter.GetBytes(aspectRatio);
+				byte[] aspectRatioPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
+				ProcessFunctions.WriteMemory(handle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatio1), aspectRatioBytes, aspectRatioBytes.Length);
 				ProcessFunctions.CloseMemory(handle);
 			}
 		}
@@ -125,9 +124,9 @@ namespace Plugin.SEGA_Rally_Revo
 			{
 				IntPtr handle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_OPERATION | ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE, false, processID);
 				int baseAddress = ProcessFunctions.GetBaseAddress(processID);
-				byte[] bytes = BitConverter.GetBytes(defaultAspectRatio);
-				byte[] buffer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
-				ProcessFunctions.WriteMemory(handle, (IntPtr)(BitConverter.ToInt32(buffer, 0) + offsetAspectRatio1), bytes, bytes.Length);
+				byte[] aspectRatioBytes = BitConverter.GetBytes(defaultAspectRatio);
+				byte[] aspectRatioPointer = ProcessFunctions.ReadMemory(handle, (IntPtr)(baseAddress + offsetAspectRatio0), 4);
+				ProcessFunctions.WriteMemory(handle, (IntPtr)(BitConverter.ToInt32(aspectRatioPointer, 0) + offsetAspectRatio1), aspectRatioBytes, aspectRatioBytes.Length);
 				ProcessFunctions.CloseMemory(handle);
 				Reset();
 			}
