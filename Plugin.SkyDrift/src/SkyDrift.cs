@@ -33,9 +33,8 @@ namespace Plugin.SkyDrift
 
         public override void UpdateOffsets()
         {
-            var gameVersion = Properties.Settings.Default.GameVersion;
             // Only the default branch exists, so every GameVersion value uses the same offsets.
-            switch (gameVersion)
+            switch (Properties.Settings.Default.GameVersion)
             {
                 default:
                     offsetStep0 = 0x0054547C;
@@ -54,27 +53,27 @@ namespace Plugin.SkyDrift
             var processID = ProcessFunctions.GetProcessID(ExeName);
             if (processID > 0)
             {
-                var process = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE | ProcessFunctions.ProcessAccess.VM_OPERATION, false, processID);
-                var baseaddress = ProcessFunctions.GetBaseAddress(processID);
+                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE | ProcessFunctions.ProcessAccess.VM_OPERATION, false, processID);
+                var baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
-                var buffer0 = ProcessFunctions.ReadMemory(process, (IntPtr)(baseaddress + offsetStep0), 4);
+                var buffer0 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetStep0), 4);
                 // The value sits behind a two-level pointer chain. Each read takes a 32-bit
                 // address and adds the next offset. For example, if base+0x54547C holds
                 // 0x01000000, the next read is at 0x01000040.
-                var buffer1 = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(buffer0, 0) + offsetStep1), 4);
-                var buffer2 = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(buffer1, 0) + offsetStep2), 4);
+                var buffer1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(buffer0, 0) + offsetStep1), 4);
+                var buffer2 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(buffer1, 0) + offsetStep2), 4);
 
-                var value = BitConverter.ToSingle(buffer2, 0);
+                var aspectRatio = BitConverter.ToSingle(buffer2, 0);
 
                 // The base address is shown blank when it is zero.
-                var address = (baseaddress > 0) ? string.Format("0x{0:X}", baseaddress) :
+                var baseAddressHex = (baseAddress > 0) ? string.Format("0x{0:X}", baseAddress) :
                                                     string.Empty;
 
                 // Up to eight decimals are shown with trailing zeros dropped, so 1.0 shows as "1".
                 // The order must match ValuesTitles.
-                Values = new string[] { string.Format("{0:0.########}", value), address, string.Empty };
+                Values = new string[] { string.Format("{0:0.########}", aspectRatio), baseAddressHex, string.Empty };
 
-                ProcessFunctions.CloseMemory(process);
+                ProcessFunctions.CloseMemory(processHandle);
             }
         }
 
@@ -88,8 +87,8 @@ namespace Plugin.SkyDrift
                 // This is set as soon as the process is found, before any memory is touched.
                 Enabled = true;
 
-                var process = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE | ProcessFunctions.ProcessAccess.VM_OPERATION, false, processID);
-                var baseaddress = ProcessFunctions.GetBaseAddress(processID);
+                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE | ProcessFunctions.ProcessAccess.VM_OPERATION, false, processID);
+                var baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
                 float aspectRatio;
                 // The screen width divided by height is used, e.g. 1920 / 1080 gives 1.7777778.
@@ -106,16 +105,16 @@ namespace Plugin.SkyDrift
                     aspectRatio = MathFunctions.GetAspectRatio(Properties.Settings.Default.AspectRatio, Properties.Settings.Default.AspectX, Properties.Settings.Default.AspectY);
                 }
 
-                var value = BitConverter.GetBytes(aspectRatio);
+                var aspectRatioBytes = BitConverter.GetBytes(aspectRatio);
 
-                var buffer0 = ProcessFunctions.ReadMemory(process, (IntPtr)(baseaddress + offsetStep0), 4);
+                var buffer0 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetStep0), 4);
                 // Only the first two pointer levels are read here. The float itself is overwritten
                 // at the final address rather than read.
-                var buffer1 = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(buffer0, 0) + offsetStep1), 4);
+                var buffer1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(buffer0, 0) + offsetStep1), 4);
 
-                ProcessFunctions.WriteMemory(process, (IntPtr)(BitConverter.ToInt32(buffer1, 0) + offsetStep2), value, value.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(buffer1, 0) + offsetStep2), aspectRatioBytes, aspectRatioBytes.Length);
 
-                ProcessFunctions.CloseMemory(process);
+                ProcessFunctions.CloseMemory(processHandle);
             }
         }
 
@@ -126,17 +125,17 @@ namespace Plugin.SkyDrift
             var processID = ProcessFunctions.GetProcessID(ExeName);
             if (processID > 0)
             {
-                var process = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE | ProcessFunctions.ProcessAccess.VM_OPERATION, false, processID);
-                var baseaddress = ProcessFunctions.GetBaseAddress(processID);
+                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VM_READ | ProcessFunctions.ProcessAccess.VM_WRITE | ProcessFunctions.ProcessAccess.VM_OPERATION, false, processID);
+                var baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
-                var value = BitConverter.GetBytes(defaultAspectRatio);
+                var aspectRatioBytes = BitConverter.GetBytes(defaultAspectRatio);
 
-                var buffer0 = ProcessFunctions.ReadMemory(process, (IntPtr)(baseaddress + offsetStep0), 4);
-                var buffer1 = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(buffer0, 0) + offsetStep1), 4);
+                var buffer0 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetStep0), 4);
+                var buffer1 = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(buffer0, 0) + offsetStep1), 4);
 
-                ProcessFunctions.WriteMemory(process, (IntPtr)(BitConverter.ToInt32(buffer1, 0) + offsetStep2), value, value.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(buffer1, 0) + offsetStep2), aspectRatioBytes, aspectRatioBytes.Length);
 
-                ProcessFunctions.CloseMemory(process);
+                ProcessFunctions.CloseMemory(processHandle);
 
                 // Reset runs only when the process was found.
                 Reset();
