@@ -176,10 +176,10 @@ namespace Plugin.Sonic_Generations
             // painted.
             if (e.Index >= 0)
             {
-                string n = (string)comboBoxGameVersion.Items[e.Index];
+                string itemText = (string)comboBoxGameVersion.Items[e.Index];
                 // The 1-pixel downward offset positions the text inside the item bounds.
                 using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(e.ForeColor))
-                    e.Graphics.DrawString(n, e.Font, brush, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
+                    e.Graphics.DrawString(itemText, e.Font, brush, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 
@@ -189,9 +189,9 @@ namespace Plugin.Sonic_Generations
             e.DrawFocusRectangle();
             if (e.Index >= 0)
             {
-                string n = (string)comboBoxAspectRatio.Items[e.Index];
+                string itemText = (string)comboBoxAspectRatio.Items[e.Index];
                 using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(e.ForeColor))
-                    e.Graphics.DrawString(n, e.Font, brush, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
+                    e.Graphics.DrawString(itemText, e.Font, brush, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y + 1));
             }
         }
 

@@ -201,7 +201,7 @@ namespace Plugin.Sonic_Generations
                     System.Buffer.BlockCopy(BitConverter.GetBytes(this.offsetCodeCave + 20), 0, this.pokeCodeCave, 2, 4);
 
                     // CALCULATE STARTING OFFSET FOR THE ENDING CODE CAVE JUMP
-                    var codeCaveStart = baseAddress + this.offsetPoke + 7;
+                    var returnAddress = baseAddress + this.offsetPoke + 7;
                     // The casts to int keep 32-bit addresses, matching the 4-byte distances
                     // written into the arrays.
                     var codeCaveEnd = (int)codeCave + this.pokeCodeCave.Length;
@@ -209,19 +209,19 @@ namespace Plugin.Sonic_Generations
                     // patched bytes. For example, with base 0x400000 and offsetPoke 0x2F23C8 the
                     // target is 0x6F23CF. With the cave at 0x10000000, its end is 0x10000011,
                     // giving -0x0F90DC42.
-                    var codeCaveFinal = codeCaveStart - codeCaveEnd;
+                    var jumpBackToGame = returnAddress - codeCaveEnd;
 
                     // INSERT THE ENDING OFFSET INTO THE ARRAY AT THE LAST POSITION (ex: jmp OFFSET)
-                    System.Buffer.BlockCopy(BitConverter.GetBytes(codeCaveFinal), 0, this.pokeCodeCave, 13, 4);
+                    System.Buffer.BlockCopy(BitConverter.GetBytes(jumpBackToGame), 0, this.pokeCodeCave, 13, 4);
 
                     // WRITE THE CODE CAVE
                     ProcessFunctions.WriteMemory(processHandle, codeCave, this.pokeCodeCave, this.pokeCodeCave.Length);
 
                     // UPDATE THE ENABLE HEADER
-                    var offset = this.offsetCodeCave - (baseAddress + this.offsetPoke + 5);
+                    var jumpToCodeCave = this.offsetCodeCave - (baseAddress + this.offsetPoke + 5);
                     // The distance counts from 5 bytes past the patch site, the end of the jump.
                     // With the numbers above: 0x10000000 - 0x6F23CD = 0x0F90DC33.
-                    var offsetBytesEnable = BitConverter.GetBytes(offset);
+                    var offsetBytesEnable = BitConverter.GetBytes(jumpToCodeCave);
 
                     // INSERT THE ENABLE OFFSET INTO THE ARRAY (ex: jmp OFFSET)
                     System.Buffer.BlockCopy(offsetBytesEnable, 0, this.pokeEnable, 1, 4);
@@ -236,10 +236,10 @@ namespace Plugin.Sonic_Generations
                 // USE AUTOMATIC SCREEN RESOLUTION
                 if (Properties.Settings.Default.AutoDetection.Equals(CheckState.Checked))
                 {
-                    var dd = new DetectDisplays();
+                    var detectDisplays = new DetectDisplays();
                     // For example, 2560x1080 gives about 2.370. A zero vertical resolution gives
                     // infinity, not an exception, because this is float division.
-                    aspectRatio = (float)dd.HorizontalResolution / (float)dd.VerticalResolution;
+                    aspectRatio = (float)detectDisplays.HorizontalResolution / detectDisplays.VerticalResolution;
                 }
                 else
                 {
@@ -249,11 +249,11 @@ namespace Plugin.Sonic_Generations
                 }
 
                 // INSERT THE ASPECT RATIO INTO THE CODE CAVE
-                var aspectOffset = BitConverter.GetBytes(aspectRatio);
+                var aspectRatioBytes = BitConverter.GetBytes(aspectRatio);
                 // The ratio is rewritten on every Enable, so a changed setting takes effect
                 // without re-patching. Offset 20 is past the 17 code bytes but inside the 33
                 // allocated, and it matches the address put at position 2.
-                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(this.offsetCodeCave + 20), aspectOffset, aspectOffset.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(this.offsetCodeCave + 20), aspectRatioBytes, aspectRatioBytes.Length);
 
                 // RE-ADD HUD SCALING INCASE CODE CAVE WILL RESET
                 if (Properties.Settings.Default.GameVersion.Equals(0) && Properties.Settings.Default.ScaleHUD.Equals(CheckState.Checked))
@@ -262,21 +262,21 @@ namespace Plugin.Sonic_Generations
                     // +offsetScale2. The three floats sit at the 3a/3b/3c offsets from the last
                     // pointer. The chain is re-read each time because the pointers are read live
                     // from the game.
-                    var HUDScaleArray0Hex = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + this.offsetScale0), 4);
-                    var HUDScaleArray0Dec = BitConverter.ToInt32(HUDScaleArray0Hex, 0);
+                    var hudScalePointer0Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + this.offsetScale0), 4);
+                    var hudScalePointer0 = BitConverter.ToInt32(hudScalePointer0Bytes, 0);
 
-                    var HUDScaleArray1Hex = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(HUDScaleArray0Dec + this.offsetScale1), 4);
-                    var HUDScaleArray1Dec = BitConverter.ToInt32(HUDScaleArray1Hex, 0);
+                    var hudScalePointer1Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(hudScalePointer0 + this.offsetScale1), 4);
+                    var hudScalePointer1 = BitConverter.ToInt32(hudScalePointer1Bytes, 0);
 
-                    var HUDScaleArray2Hex = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(HUDScaleArray1Dec + this.offsetScale2), 4);
+                    var hudScalePointer2Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(hudScalePointer1 + this.offsetScale2), 4);
 
                     // Enable writes 1 to all three HUD scale floats.
-                    var HUDValueHex = 1f;
-                    var HUDValueBytes = BitConverter.GetBytes(HUDValueHex);
+                    var hudScale = 1f;
+                    var hudScaleBytes = BitConverter.GetBytes(hudScale);
 
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(HUDScaleArray2Hex, 0) + this.offsetScale3a), HUDValueBytes, HUDValueBytes.Length);
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(HUDScaleArray2Hex, 0) + this.offsetScale3b), HUDValueBytes, HUDValueBytes.Length);
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(HUDScaleArray2Hex, 0) + this.offsetScale3c), HUDValueBytes, HUDValueBytes.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(hudScalePointer2Bytes, 0) + this.offsetScale3a), hudScaleBytes, hudScaleBytes.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(hudScalePointer2Bytes, 0) + this.offsetScale3b), hudScaleBytes, hudScaleBytes.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(hudScalePointer2Bytes, 0) + this.offsetScale3c), hudScaleBytes, hudScaleBytes.Length);
                 }
 
                 // CLOSE PROCESS MEMORY
@@ -314,22 +314,22 @@ namespace Plugin.Sonic_Generations
                 // values are not restored.
                 if (Properties.Settings.Default.GameVersion.Equals(0) && Properties.Settings.Default.ScaleHUD.Equals(CheckState.Checked))
                 {
-                    var HUDScaleArray0Hex = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + this.offsetScale0), 4);
-                    var HUDScaleArray0Dec = BitConverter.ToInt32(HUDScaleArray0Hex, 0);
+                    var hudScalePointer0Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + this.offsetScale0), 4);
+                    var hudScalePointer0 = BitConverter.ToInt32(hudScalePointer0Bytes, 0);
 
-                    var HUDScaleArray1Hex = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(HUDScaleArray0Dec + this.offsetScale1), 4);
-                    var HUDScaleArray1Dec = BitConverter.ToInt32(HUDScaleArray1Hex, 0);
+                    var hudScalePointer1Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(hudScalePointer0 + this.offsetScale1), 4);
+                    var hudScalePointer1 = BitConverter.ToInt32(hudScalePointer1Bytes, 0);
 
-                    var HUDScaleArray2Hex = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(HUDScaleArray1Dec + this.offsetScale2), 4);
+                    var hudScalePointer2Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(hudScalePointer1 + this.offsetScale2), 4);
 
                     // Disable writes this value instead of 1, so Enable and Disable leave
                     // different HUD values.
-                    var HUDValueHex = 1.77777779f;
-                    var HUDValueBytes = BitConverter.GetBytes(HUDValueHex);
+                    var hudScale = 1.77777779f;
+                    var hudScaleBytes = BitConverter.GetBytes(hudScale);
 
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(HUDScaleArray2Hex, 0) + this.offsetScale3a), HUDValueBytes, HUDValueBytes.Length);
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(HUDScaleArray2Hex, 0) + this.offsetScale3b), HUDValueBytes, HUDValueBytes.Length);
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(HUDScaleArray2Hex, 0) + this.offsetScale3c), HUDValueBytes, HUDValueBytes.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(hudScalePointer2Bytes, 0) + this.offsetScale3a), hudScaleBytes, hudScaleBytes.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(hudScalePointer2Bytes, 0) + this.offsetScale3b), hudScaleBytes, hudScaleBytes.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(hudScalePointer2Bytes, 0) + this.offsetScale3c), hudScaleBytes, hudScaleBytes.Length);
                 }
 
                 // CLOSE PROCESS MEMORY
