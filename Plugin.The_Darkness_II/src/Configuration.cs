@@ -175,10 +175,10 @@ namespace Plugin.The_Darkness_II
 					// Reduces the resolution by its greatest common divisor. For example,
 					// 1920x1080 has divisor 120, giving 16:9, and 2560x1080 has divisor 40, giving
 					// 64:27.
-					int number = MathFunctions.GreatestCommonDivisor(detectDisplays.HorizontalResolution, detectDisplays.VerticalResolution);
+					int divisor = MathFunctions.GreatestCommonDivisor(detectDisplays.HorizontalResolution, detectDisplays.VerticalResolution);
 
-					this.numericTextBoxAutoAspectRatioX.Text = (detectDisplays.HorizontalResolution / number).ToString();
-					this.numericTextBoxAutoAspectRatioY.Text = (detectDisplays.VerticalResolution / number).ToString();
+					this.numericTextBoxAutoAspectRatioX.Text = (detectDisplays.HorizontalResolution / divisor).ToString();
+					this.numericTextBoxAutoAspectRatioY.Text = (detectDisplays.VerticalResolution / divisor).ToString();
 				}
 			}
 			else
@@ -396,10 +396,10 @@ namespace Plugin.The_Darkness_II
 				this.numericTextBoxAutoAspectRatioY.Visible = true;
 
 				DetectDisplays detectDisplays = new DetectDisplays();
-				int number = MathFunctions.GreatestCommonDivisor(detectDisplays.HorizontalResolution, detectDisplays.VerticalResolution);
+				int divisor = MathFunctions.GreatestCommonDivisor(detectDisplays.HorizontalResolution, detectDisplays.VerticalResolution);
 
-				this.numericTextBoxAutoAspectRatioX.Text = (detectDisplays.HorizontalResolution / number).ToString();
-				this.numericTextBoxAutoAspectRatioY.Text = (detectDisplays.VerticalResolution / number).ToString();
+				this.numericTextBoxAutoAspectRatioX.Text = (detectDisplays.HorizontalResolution / divisor).ToString();
+				this.numericTextBoxAutoAspectRatioY.Text = (detectDisplays.VerticalResolution / divisor).ToString();
 			}
 
 			//  Automatically disable it. //
