@@ -83,32 +83,32 @@ namespace Plugin.Unreal_Tournament_3
 
             if (processID > 0)
             {
-                var process = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false, processID);
-                var result = ProcessFunctions.GetBaseAddress(processID);
+                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false, processID);
+                var baseAddress = ProcessFunctions.GetBaseAddress(processID);
                 // Pointer chain: module base + offsetBase, then + offsetStep1, then + offsetStep2.
                 // Each hop reads 4 bytes as an Int32, so addresses are 32-bit.
-                byte[] pointer = ProcessFunctions.ReadMemory(process, (IntPtr)(result + offsetBase), 4);
-                byte[] offset = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(pointer, 0) + offsetStep1), 4);
-                byte[] step = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(offset, 0) + offsetStep2), 4);
+                byte[] pointer = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetBase), 4);
+                byte[] offset = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(pointer, 0) + offsetStep1), 4);
+                byte[] step = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(offset, 0) + offsetStep2), 4);
 
                 //FOV start
-                byte[] buffer75 = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov1), 4);
-                byte[] buffer80 = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov2), 4);
-                float FOV75 = BitConverter.ToSingle(buffer75, 0);
-                float FOV80 = BitConverter.ToSingle(buffer80, 0);
+                byte[] fov1Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov1), 4);
+                byte[] fov2Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov2), 4);
+                float fov1 = BitConverter.ToSingle(fov1Bytes, 0);
+                float fov2 = BitConverter.ToSingle(fov2Bytes, 0);
                 //FOV end
 
-                string baseAddress = result > 0 ? $"0x{result:X}" : string.Empty;
+                string baseAddressHex = baseAddress > 0 ? $"0x{baseAddress:X}" : string.Empty;
                 // Order must match ValuesTitles. If the process is not found, Values keeps its
                 // previous contents.
                 Values = new[]
                 {
-                    $"{FOV75:0.########}",
-                    $"{FOV80:0.########}",
-                    baseAddress
+                    $"{fov1:0.########}",
+                    $"{fov2:0.########}",
+                    baseAddressHex
                 };
 
-                ProcessFunctions.CloseMemory(process);
+                ProcessFunctions.CloseMemory(processHandle);
             }
         }
 
@@ -123,20 +123,20 @@ namespace Plugin.Unreal_Tournament_3
                 // Set as soon as the process exists, even if the FOV check below skips the write.
                 Enabled = true;
 
-                var process = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false, processID);
-                var result = ProcessFunctions.GetBaseAddress(processID);
-                byte[] pointer = ProcessFunctions.ReadMemory(process, (IntPtr)(result + offsetBase), 4);
-                byte[] offset = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(pointer, 0) + offsetStep1), 4);
-                byte[] step = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(offset, 0) + offsetStep2), 4);
+                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false, processID);
+                var baseAddress = ProcessFunctions.GetBaseAddress(processID);
+                byte[] pointer = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetBase), 4);
+                byte[] offset = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(pointer, 0) + offsetStep1), 4);
+                byte[] step = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(offset, 0) + offsetStep2), 4);
 
                 //FOV start
-                byte[] buffer75 = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov1), 4);
-                byte[] buffer80 = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov2), 4);
-                float FOV75 = BitConverter.ToSingle(buffer75, 0);
-                float FOV80 = BitConverter.ToSingle(buffer80, 0);
+                byte[] fov1Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov1), 4);
+                byte[] fov2Bytes = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov2), 4);
+                float fov1 = BitConverter.ToSingle(fov1Bytes, 0);
+                float fov2 = BitConverter.ToSingle(fov2Bytes, 0);
                 // A widened value no longer matches 75, 80 or 90, so calling Enable again does not
                 // widen it a second time.
-                if (FOV80.Equals(fov75) || FOV80.Equals(fov80) || FOV80.Equals(fov90))
+                if (fov2.Equals(fov75) || fov2.Equals(fov80) || fov2.Equals(fov90))
                 {
                     float finalFOV;
                     if (Settings.Default.AutoDetection.Equals(CheckState.Checked))
@@ -145,20 +145,20 @@ namespace Plugin.Unreal_Tournament_3
                         // Cast before dividing to avoid integer division: 1920 / 1080 gives 1,
                         // while 1920f / 1080 gives about 1.778. The 4:3 ratio is the base the FOV
                         // is scaled from.
-                        finalFOV = (float)MathFunctions.CalculateFOVDegrees(4f / 3, (float)detectDisplays.HorizontalResolution / detectDisplays.VerticalResolution, FOV80);
+                        finalFOV = MathFunctions.CalculateFOVDegrees(4f / 3, (float)detectDisplays.HorizontalResolution / detectDisplays.VerticalResolution, fov2);
                     }
                     else
                     {
-                        finalFOV = (float)MathFunctions.CalculateFOVDegrees(4f / 3, (float)Settings.Default.AspectX / Settings.Default.AspectY, FOV80);
+                        finalFOV = MathFunctions.CalculateFOVDegrees(4f / 3, (float)Settings.Default.AspectX / Settings.Default.AspectY, fov2);
                     }
-                    byte[] buffer = BitConverter.GetBytes(finalFOV);
+                    byte[] fovBytes = BitConverter.GetBytes(finalFOV);
                     // Both FOV fields receive the value derived from the second one.
-                    ProcessFunctions.WriteMemory(process, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov1), buffer, buffer.Length);
-                    ProcessFunctions.WriteMemory(process, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov2), buffer, buffer.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov1), fovBytes, fovBytes.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov2), fovBytes, fovBytes.Length);
                 }
                 //FOV end
 
-                ProcessFunctions.CloseMemory(process);
+                ProcessFunctions.CloseMemory(processHandle);
             }
         }
 
@@ -170,21 +170,21 @@ namespace Plugin.Unreal_Tournament_3
 
             if (processID > 0)
             {
-                var process = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false,
+                var processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.VmOperation | ProcessFunctions.ProcessAccess.VmRead | ProcessFunctions.ProcessAccess.VmWrite, false,
                                                            processID);
-                var result = ProcessFunctions.GetBaseAddress(processID);
-                byte[] pointer = ProcessFunctions.ReadMemory(process, (IntPtr)(result + offsetBase), 4);
-                byte[] offset = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(pointer, 0) + offsetStep1), 4);
-                byte[] step = ProcessFunctions.ReadMemory(process, (IntPtr)(BitConverter.ToInt32(offset, 0) + offsetStep2), 4);
+                var baseAddress = ProcessFunctions.GetBaseAddress(processID);
+                byte[] pointer = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(baseAddress + offsetBase), 4);
+                byte[] offset = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(pointer, 0) + offsetStep1), 4);
+                byte[] step = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(BitConverter.ToInt32(offset, 0) + offsetStep2), 4);
 
                 //FOV start
-                byte[] buffer = BitConverter.GetBytes(fov90);
+                byte[] fovBytes = BitConverter.GetBytes(fov90);
                 // Writes 90 to both fields, whatever they held before.
-                ProcessFunctions.WriteMemory(process, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov1), buffer, buffer.Length);
-                ProcessFunctions.WriteMemory(process, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov2), buffer, buffer.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov1), fovBytes, fovBytes.Length);
+                ProcessFunctions.WriteMemory(processHandle, (IntPtr)(BitConverter.ToInt32(step, 0) + offsetFov2), fovBytes, fovBytes.Length);
                 //FOV end
 
-                ProcessFunctions.CloseMemory(process);
+                ProcessFunctions.CloseMemory(processHandle);
 
                 Reset();
             }
