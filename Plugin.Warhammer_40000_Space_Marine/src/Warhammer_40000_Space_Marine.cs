@@ -180,10 +180,10 @@ namespace Plugin.Warhammer_40000_Space_Marine
                 byte[] ptr3Step5 = Library.Process.ProcessFunctions.ReadMemory(procHandle, (System.IntPtr)(System.BitConverter.ToInt32(ptr3Step4, 0) + this.offsetIs3Step5b), 4);
                 float currentFieldOfView = System.BitConverter.ToSingle(ptr3Step5, 0);
 
-                int ML = System.BitConverter.ToInt32(hudLeft, 0);
-                int MW = System.BitConverter.ToInt32(hudWidth, 0);
+                int left = System.BitConverter.ToInt32(hudLeft, 0);
+                int width = System.BitConverter.ToInt32(hudWidth, 0);
 
-                this.Values = new string[] { string.Format("{0}", ML), string.Format("{0}", MW), string.Format("{0:0.########}", currentFieldOfView) };
+                this.Values = new string[] { string.Format("{0}", left), string.Format("{0}", width), string.Format("{0:0.########}", currentFieldOfView) };
                 Library.Process.ProcessFunctions.CloseMemory(procHandle);
             }
         }
@@ -207,7 +207,7 @@ namespace Plugin.Warhammer_40000_Space_Marine
 
                 byte[] hudLeft;
                 byte[] hudWidth;
-                float aspectratio;
+                float aspectRatio;
 
                 // The layout values are worked out first, because the menu, the subtitles and the
                 // cave all use them.
@@ -217,27 +217,26 @@ namespace Plugin.Warhammer_40000_Space_Marine
 
                     if (Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.ResolutionSetting.Equals(0u))
                     {
-                        System.Drawing.Rectangle wfull = Library.Process.ProcessFunctions.GetClientSize(id);
-                        if (wfull.Width > 0 && wfull.Height > 0)
+                        System.Drawing.Rectangle clientSize = Library.Process.ProcessFunctions.GetClientSize(id);
+                        if (clientSize.Width > 0 && clientSize.Height > 0)
                         {
                             // 3.75 is three 5:4 screens side by side: 5760/1080 (5.33) and
                             // 3840/1024 (3.75) pass, while 3840/1080 (3.56) fails.
-                            if ((float)wfull.Width / wfull.Height >= 3.75f)
+                            if ((float)clientSize.Width / clientSize.Height >= 3.75f)
                             {
                                 // Example: 5760 over 3 displays gives 1920, which is written as
                                 // both left and width. DisplayCount must be non-zero.
-                                int HW = wfull.Width / displays.DisplayCount;
-                                int HL = HW;
-                                hudLeft = System.BitConverter.GetBytes(HW);
-                                hudWidth = System.BitConverter.GetBytes(HL);
+                                int displayWidth = clientSize.Width / displays.DisplayCount;
+                                hudLeft = System.BitConverter.GetBytes(displayWidth);
+                                hudWidth = System.BitConverter.GetBytes(displayWidth);
                             }
                             else
                             {
-                                hudLeft = System.BitConverter.GetBytes(wfull.Left);
-                                hudWidth = System.BitConverter.GetBytes(wfull.Width);
+                                hudLeft = System.BitConverter.GetBytes(clientSize.Left);
+                                hudWidth = System.BitConverter.GetBytes(clientSize.Width);
                             }
                             // Example: 5760x1080 gives 5.3333.
-                            aspectratio = (float)wfull.Width / (float)wfull.Height;
+                            aspectRatio = (float)clientSize.Width / clientSize.Height;
                         }
                         else
                         {
@@ -245,44 +244,39 @@ namespace Plugin.Warhammer_40000_Space_Marine
                             // used instead.
                             hudLeft = System.BitConverter.GetBytes(0);
                             hudWidth = System.BitConverter.GetBytes(Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX);
-                            aspectratio = (float)Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX / (float)Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedY;
+                            aspectRatio = (float)Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX / Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedY;
                         }
                     }
                     else
                     {
                         hudLeft = System.BitConverter.GetBytes(displays.HUDLeft);
                         hudWidth = System.BitConverter.GetBytes(displays.HUDWidth);
-                        aspectratio = (float)displays.HorizontalResolution / (float)displays.VerticalResolution;
+                        aspectRatio = (float)displays.HorizontalResolution / displays.VerticalResolution;
                     }
                 }
                 else
                 {
-                    int DisplayCount = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.DisplayCount;
-                    int PRXN = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.NormalX;
-                    int PRYN = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.NormalY;
-                    int PRXR = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX;
-                    // Example: NormalX 5760, CorrectedX 5880 and 3 displays give R1 120, R2 60, R3
-                    // 1920, R4 1980 and R5 1920. The HUD then starts at 1980 and is 1920 wide.
-                    // DisplayCount must be non-zero.
-                    int R1 = PRXR - PRXN;
-                    int R2 = R1 / 2;
-                    int R3 = PRXN / DisplayCount;
-                    int R4 = R3 + R2;
-                    int R5 = PRXN / DisplayCount;
+                    int displayCount = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.DisplayCount;
+                    int normalX = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.NormalX;
+                    int correctedX = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX;
+                    // Example: NormalX 5760, CorrectedX 5880 and 3 displays give a HUD that starts
+                    // at 1920 + 60 = 1980 and is 1920 wide. DisplayCount must be non-zero.
+                    int displayWidth = normalX / displayCount;
+                    int displayLeft = displayWidth + (correctedX - normalX) / 2;
 
                     // With one or two displays, the HUD spans the whole corrected width starting
                     // from 0.
-                    if (DisplayCount.Equals(1) || DisplayCount.Equals(2))
+                    if (displayCount.Equals(1) || displayCount.Equals(2))
                     {
                         hudLeft = System.BitConverter.GetBytes(0);
-                        hudWidth = System.BitConverter.GetBytes(PRXR);
+                        hudWidth = System.BitConverter.GetBytes(correctedX);
                     }
                     else
                     {
-                        hudLeft = System.BitConverter.GetBytes(R4);
-                        hudWidth = System.BitConverter.GetBytes(R5);
+                        hudLeft = System.BitConverter.GetBytes(displayLeft);
+                        hudWidth = System.BitConverter.GetBytes(displayWidth);
                     }
-                    aspectratio = (float)Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX / (float)Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedY;
+                    aspectRatio = (float)Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX / Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedY;
                 }
 
                 //
@@ -316,23 +310,23 @@ namespace Plugin.Warhammer_40000_Space_Marine
 
                     // 88 code bytes plus 100. The data slots at +96 to +111 lie in this extra
                     // space, past the end of the code.
-                    System.IntPtr NewMemAlloc = Library.Process.ProcessFunctions.AllocateMemory(procHandle, this.pokeCodeCave.Length + 100);
+                    System.IntPtr codeCave = Library.Process.ProcessFunctions.AllocateMemory(procHandle, this.pokeCodeCave.Length + 100);
 
-                    if (!NewMemAlloc.Equals(null) && !NewMemAlloc.Equals(System.IntPtr.Zero))
+                    if (!codeCave.Equals(null) && !codeCave.Equals(System.IntPtr.Zero))
                     {
-                        this.offsetCodeCave = (int)NewMemAlloc;
+                        this.offsetCodeCave = (int)codeCave;
                         // Data slots: +96 holds the limit float, +100 the int 2, +104 the aspect
                         // float and +108 the 16:9 float. +104 is written at the end of every
                         // Enable.
-                        byte[] DataLimit = System.BitConverter.GetBytes(this.offsetCodeCave + 96);
-                        System.Buffer.BlockCopy(DataLimit, 0, this.pokeCodeCave, 24, 4);
-                        byte[] DataCompare = System.BitConverter.GetBytes(this.offsetCodeCave + 100);
-                        System.Buffer.BlockCopy(DataCompare, 0, this.pokeCodeCave, 39, 4);
-                        System.Buffer.BlockCopy(DataCompare, 0, this.pokeCodeCave, 71, 4);
-                        byte[] DataDivision = System.BitConverter.GetBytes(this.offsetCodeCave + 104);
-                        System.Buffer.BlockCopy(DataDivision, 0, this.pokeCodeCave, 51, 4);
-                        byte[] DataFpatan = System.BitConverter.GetBytes(this.offsetCodeCave + 108);
-                        System.Buffer.BlockCopy(DataFpatan, 0, this.pokeCodeCave, 57, 4);
+                        byte[] limitAddress = System.BitConverter.GetBytes(this.offsetCodeCave + 96);
+                        System.Buffer.BlockCopy(limitAddress, 0, this.pokeCodeCave, 24, 4);
+                        byte[] twoAddress = System.BitConverter.GetBytes(this.offsetCodeCave + 100);
+                        System.Buffer.BlockCopy(twoAddress, 0, this.pokeCodeCave, 39, 4);
+                        System.Buffer.BlockCopy(twoAddress, 0, this.pokeCodeCave, 71, 4);
+                        byte[] aspectRatioAddress = System.BitConverter.GetBytes(this.offsetCodeCave + 104);
+                        System.Buffer.BlockCopy(aspectRatioAddress, 0, this.pokeCodeCave, 51, 4);
+                        byte[] referenceAspectRatioAddress = System.BitConverter.GetBytes(this.offsetCodeCave + 108);
+                        System.Buffer.BlockCopy(referenceAspectRatioAddress, 0, this.pokeCodeCave, 57, 4);
                         // The value being stored is rescaled only when its target is the compared
                         // address and it is at or below the limit. Above the limit, or when the
                         // compare is unordered, it is stored unchanged. The rescale is
@@ -340,25 +334,25 @@ namespace Plugin.Warhammer_40000_Space_Marine
                         // gives 5.3333/1.7778 = 3, then tan 0.05 = 0.05004, times 3 = 0.15013,
                         // atan gives 0.14902, and the result is 0.298. At 16:9 the factor is 1, so
                         // v is unchanged.
-                        byte[] data1 = System.BitConverter.GetBytes(this.cutsceneFieldOfViewLimit);
-                        byte[] data2 = System.BitConverter.GetBytes(2);
-                        byte[] data3 = System.BitConverter.GetBytes(1.7777778f);
-                        Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 96), data1, data1.Length);
-                        Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 100), data2, data2.Length);
-                        Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 108), data3, data3.Length);
+                        byte[] limitBytes = System.BitConverter.GetBytes(this.cutsceneFieldOfViewLimit);
+                        byte[] twoBytes = System.BitConverter.GetBytes(2);
+                        byte[] referenceAspectRatioBytes = System.BitConverter.GetBytes(1.7777778f);
+                        Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 96), limitBytes, limitBytes.Length);
+                        Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 100), twoBytes, twoBytes.Length);
+                        Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 108), referenceAspectRatioBytes, referenceAspectRatioBytes.Length);
                         // The return E9 sits at cave+83 and is 5 bytes long, so its rel32 counts
                         // from cave+88. The target is poke+6, the first instruction after the six
                         // replaced bytes.
-                        int offset = (baseAddress + this.offsetPoke + 6) - ((int)NewMemAlloc + 83 + 5);
-                        byte[] CallBackData = System.BitConverter.GetBytes(offset);
-                        System.Buffer.BlockCopy(CallBackData, 0, this.pokeCodeCave, 84, 4);
-                        Library.Process.ProcessFunctions.WriteMemory(procHandle, NewMemAlloc, this.pokeCodeCave, this.pokeCodeCave.Length);
+                        int returnJump = (baseAddress + this.offsetPoke + 6) - ((int)codeCave + 83 + 5);
+                        byte[] returnJumpBytes = System.BitConverter.GetBytes(returnJump);
+                        System.Buffer.BlockCopy(returnJumpBytes, 0, this.pokeCodeCave, 84, 4);
+                        Library.Process.ProcessFunctions.WriteMemory(procHandle, codeCave, this.pokeCodeCave, this.pokeCodeCave.Length);
 
                         // The rel32 counts from the end of the 5-byte E9 at offsetPoke to the
                         // start of the cave.
-                        int jump = ((int)NewMemAlloc - (baseAddress + this.offsetPoke + 5));
-                        byte[] generateJmp = System.BitConverter.GetBytes(jump);
-                        System.Buffer.BlockCopy(generateJmp, 0, this.pokeEnable, 1, 4);
+                        int jumpToCodeCave = ((int)codeCave - (baseAddress + this.offsetPoke + 5));
+                        byte[] jumpToCodeCaveBytes = System.BitConverter.GetBytes(jumpToCodeCave);
+                        System.Buffer.BlockCopy(jumpToCodeCaveBytes, 0, this.pokeEnable, 1, 4);
 
                         // This is written after the cave and its return jump, so the game only
                         // jumps into finished code. Until cave+14 is set below, the cmp against 0
@@ -374,16 +368,16 @@ namespace Plugin.Warhammer_40000_Space_Marine
                 byte[] ptr3Step4 = Library.Process.ProcessFunctions.ReadMemory(procHandle, (System.IntPtr)(System.BitConverter.ToInt32(ptr3Step3, 0) + this.offsetIs3Step4), 4);
                 // This is not a read: it is the address ptr+0x190 itself, turned into bytes for
                 // the cave's cmp immediate. Only stores to exactly that address are rescaled.
-                byte[] ptr3Step5 = System.BitConverter.GetBytes(System.BitConverter.ToInt32(ptr3Step4, 0) + this.offsetIs3Step5a);
+                byte[] comparedAddress = System.BitConverter.GetBytes(System.BitConverter.ToInt32(ptr3Step4, 0) + this.offsetIs3Step5a);
                 // Refreshed on every Enable, including when the cave already exists from an
                 // earlier call.
-                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 14), ptr3Step5, 4);
+                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 14), comparedAddress, 4);
 
                 //Aspect-Ratio
-                byte[] FOV = System.BitConverter.GetBytes(aspectratio);
+                byte[] aspectRatioBytes = System.BitConverter.GetBytes(aspectRatio);
                 // Written on every Enable, so a changed resolution takes effect without rebuilding
                 // the cave.
-                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 104), FOV, FOV.Length);
+                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(this.offsetCodeCave + 104), aspectRatioBytes, aspectRatioBytes.Length);
 
                 Library.Process.ProcessFunctions.CloseMemory(procHandle);
             }
@@ -399,28 +393,28 @@ namespace Plugin.Warhammer_40000_Space_Marine
                 System.IntPtr procHandle = Library.Process.ProcessFunctions.OpenProcess(Library.Process.ProcessFunctions.ProcessAccess.FullAccess, false, id);
                 int baseAddress = Library.Process.ProcessFunctions.GetBaseAddress(id);
 
-                int PXR = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX;
+                int correctedX = Plugin.Warhammer_40000_Space_Marine.Properties.Settings.Default.CorrectedX;
                 // Disable writes left 0 and CorrectedX, not the values that were present before
                 // Enable.
-                byte[] MenuLeft = System.BitConverter.GetBytes(0);
-                byte[] MenuWidth = System.BitConverter.GetBytes(PXR);
+                byte[] menuLeft = System.BitConverter.GetBytes(0);
+                byte[] menuWidth = System.BitConverter.GetBytes(correctedX);
 
                 //Main Menu
                 byte[] ptr1 = Library.Process.ProcessFunctions.ReadMemory(procHandle, (System.IntPtr)(baseAddress + this.offsetInterfaceStruct1), 4);
                 byte[] buttonWidth = Library.Process.ProcessFunctions.ReadMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(ptr1, 0) + this.offsetMenuButtonWidth), 4);
                 byte[] textWidth = Library.Process.ProcessFunctions.ReadMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(ptr1, 0) + this.offsetMenuTextWidth), 4);
 
-                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(ptr1, 0) + this.offsetHUDLeft), MenuLeft, 4);
-                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(ptr1, 0) + this.offsetHUDWidth), MenuWidth, 4);
-                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(buttonWidth, 0) + this.offsetHUDWidth), MenuWidth, 4);
-                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(textWidth, 0) + this.offsetHUDWidth), MenuWidth, 4);
+                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(ptr1, 0) + this.offsetHUDLeft), menuLeft, 4);
+                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(ptr1, 0) + this.offsetHUDWidth), menuWidth, 4);
+                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(buttonWidth, 0) + this.offsetHUDWidth), menuWidth, 4);
+                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(textWidth, 0) + this.offsetHUDWidth), menuWidth, 4);
 
                 //Subtitle
                 byte[] ptr2 = Library.Process.ProcessFunctions.ReadMemory(procHandle, (System.IntPtr)(baseAddress + this.offsetInterfaceStruct2), 4);
                 byte[] subTitleTextAddress = Library.Process.ProcessFunctions.ReadMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(ptr2, 0) + this.offsetSubtitleText), 4);
 
-                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(subTitleTextAddress, 0) + this.offsetHUDLeft), MenuLeft, 4);
-                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(subTitleTextAddress, 0) + this.offsetHUDWidth), MenuWidth, 4);
+                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(subTitleTextAddress, 0) + this.offsetHUDLeft), menuLeft, 4);
+                Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(System.BitConverter.ToUInt32(subTitleTextAddress, 0) + this.offsetHUDWidth), menuWidth, 4);
 
                 //Field-of-View
                 Library.Process.ProcessFunctions.WriteMemory(procHandle, (System.IntPtr)(baseAddress + this.offsetPoke), this.pokeDisable, this.pokeDisable.Length);
