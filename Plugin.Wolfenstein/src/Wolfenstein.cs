@@ -25,8 +25,8 @@ namespace Plugin.Wolfenstein
 
         private byte[] pokeEnable;
         private byte[] pokeDisable;
-        private byte[] offsetExistingWidth = new byte[4];
-        private byte[] offsetExistingHeight = new byte[4];
+        private byte[] originalWidthPointer = new byte[4];
+        private byte[] originalHeightPointer = new byte[4];
 
         private bool initial = true;
 
@@ -150,13 +150,12 @@ namespace Plugin.Wolfenstein
                         Enabled = true;
 
                         IntPtr processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.FullAccess, false, processID);
-                        int baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
                         // The original pointers are saved before being overwritten, so that
                         // Disable can write them back. They are captured only on the first Enable
                         // after construction or Reset.
-                        offsetExistingWidth = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(moduleAddress + offsetWidth), sizeof(int));
-                        offsetExistingHeight = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(moduleAddress + offsetHeight), sizeof(int));
+                        originalWidthPointer = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(moduleAddress + offsetWidth), sizeof(int));
+                        originalHeightPointer = ProcessFunctions.ReadMemory(processHandle, (IntPtr)(moduleAddress + offsetHeight), sizeof(int));
 
                         // The 8-byte block holds the float X at offset 0 and the float Y at offset
                         // 4. Casting its address to int assumes it fits in 32 bits.
@@ -167,13 +166,13 @@ namespace Plugin.Wolfenstein
                         PointF size = new PointF();
                         if (Properties.Settings.Default.AutoDetection.Equals(CheckState.Checked))
                         {
-                            DetectDisplays detect = new DetectDisplays();
+                            DetectDisplays detectDisplays = new DetectDisplays();
                             // Dividing both sides by their GCD reduces the resolution to its
                             // smallest ratio. For example, 1920x1080 with a GCD of 120 gives 16/9,
                             // and 2560x1080 with a GCD of 40 gives 64/27.
-                            int gcd = MathFunctions.GreatestCommonDivisor(detect.HorizontalResolution, detect.VerticalResolution);
-                            size.X = (float)detect.HorizontalResolution / (float)gcd;
-                            size.Y = (float)detect.VerticalResolution / (float)gcd;
+                            int gcd = MathFunctions.GreatestCommonDivisor(detectDisplays.HorizontalResolution, detectDisplays.VerticalResolution);
+                            size.X = (float)detectDisplays.HorizontalResolution / gcd;
+                            size.Y = (float)detectDisplays.VerticalResolution / gcd;
                         }
                         else
                         {
@@ -186,7 +185,7 @@ namespace Plugin.Wolfenstein
                         // The ratio is written into the block before the game's pointers are
                         // redirected to it, so the redirected pointers never reach an unfilled
                         // block.
-                        ProcessFunctions.WriteMemory(processHandle, (IntPtr)(int)codeCave, x, x.Length);
+                        ProcessFunctions.WriteMemory(processHandle, codeCave, x, x.Length);
                         ProcessFunctions.WriteMemory(processHandle, (IntPtr)((int)codeCave + 4), y, y.Length);
 
                         ProcessFunctions.WriteMemory(processHandle, (IntPtr)(moduleAddress + offsetPoke), pokeEnable, pokeEnable.Length);
@@ -214,11 +213,10 @@ namespace Plugin.Wolfenstein
                 if (moduleAddress > 0)
                 {
                     IntPtr processHandle = ProcessFunctions.OpenProcess(ProcessFunctions.ProcessAccess.FullAccess, false, processID);
-                    int baseAddress = ProcessFunctions.GetBaseAddress(processID);
 
                     ProcessFunctions.WriteMemory(processHandle, (IntPtr)(moduleAddress + offsetPoke), pokeDisable, pokeDisable.Length);
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(moduleAddress + offsetWidth), offsetExistingWidth, offsetExistingWidth.Length);
-                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(moduleAddress + offsetHeight), offsetExistingHeight, offsetExistingHeight.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(moduleAddress + offsetWidth), originalWidthPointer, originalWidthPointer.Length);
+                    ProcessFunctions.WriteMemory(processHandle, (IntPtr)(moduleAddress + offsetHeight), originalHeightPointer, originalHeightPointer.Length);
 
                     ProcessFunctions.CloseMemory(processHandle);
 
